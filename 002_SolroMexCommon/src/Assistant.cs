@@ -24,7 +24,7 @@ namespace SolroMex.Common
 				"samsung", "htc", "sgh", "lg", "sharp", "sie-", "philips", "panasonic",
 				"alcatel", "lenovo", "iphone", "ipod", "blackberry", "meizu", "android",
 				"netfront", "symbian", "ucweb", "windowsce", "palm", "operamini", "operamobi",
-				"openwave", "nexusone", "cldc", "midp", "wap", "mobile", "MicroMessenger" };
+				"openwave", "nexusone", "cldc", "midp", "wap", "mobile", "micromessenger" };
 
 
             //循环数组。userAgent包含数组中的字符则认为手机访问

@@ -269,16 +269,14 @@ namespace SolroMex.Common
 
         /// <summary>
         /// Put methods overwrite at Position and extend Length only when they write past it, so
-        /// rewriting a header at Position 0 keeps the rest of the message. Length++ is enough here
-        /// because one byte can pass Length by at most one, assuming Position is never set beyond
-        /// Length.
+        /// rewriting a header at Position 0 keeps the rest of the message.
         /// </summary>
         public void PutByte(byte by)
         {
             this.buffer[this.Position++] = by;
             if (this.Position > this.Length)
             {
-                this.Length++;
+                this.Length = this.Position;
             }
         }
 

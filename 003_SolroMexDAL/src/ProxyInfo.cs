@@ -440,17 +440,17 @@ namespace SolroMex.DAL
         /// <summary>
         /// 根据代理ID查询它的所有的下线投注得分
         /// </summary>
-        public List<ScoreChangeRecord> GetTotalScoreByOperate(int proxyId)
+        public List<SolroMex.Model.ScoreChangeRecord> GetTotalScoreByOperate(int proxyId)
         {
             string sql = "select a.F_ChangeScore,a.F_Type,a.F_Operate from Stat_ScoreChange a join ProxyInfo b on a.F_SonId=b.ProxyId " +
                          "where a.F_ProxyId=" + proxyId + " ";
             Database db = DatabaseFactory.CreateDatabase();
             using (IDataReader dataReader = db.ExecuteReader(CommandType.Text, sql))
             {
-                List<ScoreChangeRecord> strList = new List<ScoreChangeRecord>();
+                List<SolroMex.Model.ScoreChangeRecord> strList = new List<SolroMex.Model.ScoreChangeRecord>();
                 while (dataReader.Read())
                 {
-                    ScoreChangeRecord model = new ScoreChangeRecord();
+                    SolroMex.Model.ScoreChangeRecord model = new SolroMex.Model.ScoreChangeRecord();
                     model.ChangeScore = Convert.ToInt64(dataReader["F_ChangeScore"].ToString());
                     model.Operate = Convert.ToInt32(dataReader["F_Operate"].ToString());
                     model.Type = Convert.ToInt32(dataReader["F_Type"].ToString());

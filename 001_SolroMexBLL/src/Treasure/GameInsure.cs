@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using SolroMex.Common.Helper;
 using SolroMex.Model;
 using SolroMex.Model.Treasure;
 

@@ -60,7 +60,7 @@ namespace SolroMex.DAL.Treasure
         /// <param name="minTradeScore">最小转账金额</param>
         /// <param name="clientIP">IP</param>
         /// <returns></returns>
-        public Message<GameScoreInfo> InsureIn(int userID, int TradeScore, int minTradeScore,  string clientIP, string note)
+        public Message<SolroMex.Model.Treasure.GameScoreInfo> InsureIn(int userID, int TradeScore, int minTradeScore,  string clientIP, string note)
         {
             var dbAccount = DatabaseFactory.CreateDatabase(TreasureDB);
             var dbCommand = dbAccount.GetStoredProcCommand("GSP_GP_USER_INSURE_SAVE");
@@ -76,7 +76,7 @@ namespace SolroMex.DAL.Treasure
             using (IDataReader dataReader = dbAccount.ExecuteReader(dbCommand))
             {
                 GameScoreInfo model = new GameScoreInfo();
-                List<GameScoreInfo> list = new List<GameScoreInfo>();
+                List<SolroMex.Model.Treasure.GameScoreInfo> list = new List<SolroMex.Model.Treasure.GameScoreInfo>();
                 // NextResult moves to the following result set before each bind.
                 while (dataReader.NextResult())
                     list.Add(model.ReaderBind(dataReader));
@@ -92,7 +92,7 @@ namespace SolroMex.DAL.Treasure
                 }
                 // The raw return code is passed to Message here, whereas InsureOut passes code==0.
                 // The two constructor overloads may therefore be interpreted differently.
-                Message<GameScoreInfo> msg = new Message<GameScoreInfo>(code, objErrMsg.ToString(), list);
+                Message<SolroMex.Model.Treasure.GameScoreInfo> msg = new Message<SolroMex.Model.Treasure.GameScoreInfo>(code, objErrMsg.ToString(), list);
                 return msg;
             }
         }
@@ -104,7 +104,7 @@ namespace SolroMex.DAL.Treasure
         /// <param name="minTradeScore">最小转账金额</param>
         /// <param name="clientIP">IP</param>
         /// <returns></returns>
-        public Message<GameScoreInfo> InsureOut(int userID,string insurePass, int TradeScore, int minTradeScore, string clientIP, string note)
+        public Message<SolroMex.Model.Treasure.GameScoreInfo> InsureOut(int userID,string insurePass, int TradeScore, int minTradeScore, string clientIP, string note)
         {
             var dbAccount = DatabaseFactory.CreateDatabase(TreasureDB);
             var dbCommand = dbAccount.GetStoredProcCommand("GSP_GP_USER_INSURE_TAKE_V2");
@@ -119,7 +119,7 @@ namespace SolroMex.DAL.Treasure
             using (IDataReader dataReader = dbAccount.ExecuteReader(dbCommand))
             {
                 GameScoreInfo model = new GameScoreInfo();
-                List<GameScoreInfo> list = new List<GameScoreInfo>();
+                List<SolroMex.Model.Treasure.GameScoreInfo> list = new List<SolroMex.Model.Treasure.GameScoreInfo>();
                 while (dataReader.NextResult())
                     list.Add(model.ReaderBind(dataReader));
                 // The ErrorDescribe and return-value handling is the same as in InsureIn.
@@ -130,7 +130,7 @@ namespace SolroMex.DAL.Treasure
                     throw new Exception(objErrMsg.ToString());
                 }
                 // Success is reported only when the procedure returns 0.
-                Message<GameScoreInfo> msg = new Message<GameScoreInfo>(code==0, objErrMsg.ToString(), list);
+                Message<SolroMex.Model.Treasure.GameScoreInfo> msg = new Message<SolroMex.Model.Treasure.GameScoreInfo>(code==0, objErrMsg.ToString(), list);
                 return msg;
             }
         }

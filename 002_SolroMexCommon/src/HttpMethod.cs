@@ -1,0 +1,8 @@
+namespace SolroMex.Common
+{
+	public static class HttpMethod
+	{
+		public const string GET = "GET";
+		public const string POST = "POST";
+	}
+}

@@ -1,0 +1,8 @@
+namespace SolroMex.Common.SMS
+{
+    public enum RequestMethodType
+    {
+        POST,
+        GET
+    }
+}

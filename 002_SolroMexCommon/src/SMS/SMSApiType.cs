@@ -1,0 +1,9 @@
+namespace SolroMex.Common.SMS
+{
+    public enum SMSApiType
+    {
+        SendSingleMsg,
+        SendMassMsg,
+        QueryBalance
+    }
+}
