@@ -19,8 +19,7 @@ namespace SolroMex.DAL
         public System.Collections.Generic.List<SolroMex.Model.Game> GetListArray(int isEnable)
         {
             StringBuilder strSql = new StringBuilder();
-            // The aliases ComProcess and DevelopName must match the column names ReaderBind reads;
-            // Process is selected, but its value is never copied.
+            // The aliases ComProcess and DevelopName must match the column names ReaderBind reads.
             strSql.Append("select KindID,SortID,ServerName,Process as ComProcess,Enable,NameID as DevelopName from QPGameKind ");
             strSql.Append(" where Enable=@isEnable");
             System.Collections.Generic.List<SolroMex.Model.Game> list = new System.Collections.Generic.List<SolroMex.Model.Game>();
@@ -53,8 +52,7 @@ namespace SolroMex.DAL
                 model.KindID = (int)ojb;
             }
             model.ComName = dataReader["ServerName"].ToString();
-            // The selected ComProcess column is ignored, and the value is always an empty string.
-            model.ComProcess = "";
+            model.ComProcess = dataReader["ComProcess"].ToString();
             ojb = dataReader["SortID"];
             if (ojb != null && ojb != DBNull.Value)
             {

@@ -99,6 +99,7 @@ namespace SolroMex.DAL
             strSql.Append("UserID,allTax,tmpTax,allRebate,totalUpScore,totalDownScore,totalWin,belongsAgent,OtherOperator,RecommendUserId,RecommendUserType,RecommendUserName)");
             strSql.Append(" values (");
             strSql.Append("@UserID,@allTax,@tmpTax,@allRebate,@totalUpScore,@totalDownScore,@totalWin,@belongsAgent,@OtherOperator,@RecommendUserId,@RecommendUserType,@RecommendUserName)");
+            strSql.Append(";select @@IDENTITY");
 			Microsoft.Practices.EnterpriseLibrary.Data.Database database= Microsoft.Practices.EnterpriseLibrary.Data.DatabaseFactory.CreateDatabase();
             DbCommand cmd = database.GetSqlStringCommand(strSql.ToString());
 				database.AddInParameter(cmd, "@UserID", DbType.Int32,model.UserID);

@@ -13,7 +13,7 @@ namespace SolroMex.DAL
         {
             string sql = "p_WapNewsContent_getNewsById";
             Database database = DatabaseFactory.CreateDatabase();
-            DbCommand command = database.GetSqlStringCommand(sql);
+            DbCommand command = database.GetStoredProcCommand(sql);
             database.AddInParameter(command, "@newsId", DbType.Int32, newId);
             return database.ExecuteDataSet(command);
         }
@@ -27,9 +27,9 @@ namespace SolroMex.DAL
         /// <param name="showType">显示类型</param>
         public DataSet GetNewsList(int pageIndex, int pageSize, int? classId = null, short? showType = null)
         {
-            // Pages are 1-based; pageIndex 2 with pageSize 10 gives firstIndex 10 and lastIndex
+            // Pages are 1-based; pageIndex 2 with pageSize 10 gives firstIndex 11 and lastIndex
             // 20.
-            int firstIndex = (pageIndex - 1) * pageSize;
+            int firstIndex = (pageIndex - 1) * pageSize + 1;
             int lastIndex = pageIndex * pageSize;
             StringBuilder strSql = new StringBuilder();
             // Row numbers come from rank() over the article key, newest first, and are applied

@@ -384,13 +384,8 @@ namespace SolroMex.DAL
             database.AddInParameter(dbCommand, "@Password", DbType.String, password);
             database.AddInParameter(dbCommand, "@LastIP", DbType.String, ip);
             database.AddParameter(dbCommand, "@ReturnValue", DbType.Int32, 8, ParameterDirection.ReturnValue, true, 0, 0, string.Empty, DataRowVersion.Default, 0);
-            // Reads the return value before ExecuteReader runs, so it holds the parameter's
-            // initial value, not the value set by the procedure on this call.
-            result = Convert.ToInt32(database.GetParameterValue(dbCommand, "@ReturnValue").ToString());
-
             SolroMex.Model.ProxyOperator model = null;
-            // A null model here means the reader returned no row; result is set before this point
-            // whether or not a row comes back.
+            // A null model here means the reader returned no row.
             using (IDataReader dataReader = (IDataReader)(database.ExecuteReader(dbCommand)))
             {
                 if (dataReader.Read())
@@ -400,6 +395,8 @@ namespace SolroMex.DAL
                     model = new Operator().ReaderBindToOperator(dataReader);
                 }
             }
+            // The return value is set once the reader is closed.
+            result = Convert.ToInt32(database.GetParameterValue(dbCommand, "@ReturnValue").ToString());
             return model;
         }
 

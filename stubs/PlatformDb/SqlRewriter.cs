@@ -1,0 +1,40 @@
+// Part of the platform database stand-in: rewrites the few SQL Server idioms of the DAL's SQL text that SQLite lacks. A short list of replacements, no parser.
+using System.Text.RegularExpressions;
+
+namespace PlatformDb
+{
+    internal static class SqlRewriter
+    {
+        private static readonly string[,] Replacements =
+        {
+            { @"(?i)\s*\bwith\s*\(\s*nolock\s*\)|\(\s*nolock\s*\)", " " },
+            { @"(?i)(\[?\w+\]?\.)?\[?\bdbo\]?\.", "" },
+            { @"(?i)@@identity|\bscope_identity\s*\(\s*\)", "last_insert_rowid()" },
+            { @"(?i)\bdateadd\s*\(\s*day\s*,\s*(-?\d+)\s*,\s*getdate\s*\(\s*\)\s*\)", "datetime('now','localtime','$1 days')" },
+            { @"(?i)\bgetdate\s*\(\s*\)", "datetime('now','localtime')" },
+            { @"(?i)(\bselect\s+(?:top\s*(?:\(\s*@?\w+\s*\)|\d+)\s+)?)(\w+)\s*=\s*(\w+\s*\(\s*\)\s*over\s*\([^)]*\))", "$1$3 AS $2" },
+        };
+
+        private static readonly Regex Top = new Regex(@"(?i)\btop\s*(?:\(\s*(@?\w+)\s*\)|(\d+))\s*");
+
+        public static string Rewrite(string sql)
+        {
+            for (int i = 0; i < Replacements.GetLength(0); i++)
+            {
+                sql = Regex.Replace(sql, Replacements[i, 0], Replacements[i, 1]);
+            }
+            Match top;
+            while ((top = Top.Match(sql)).Success)
+            {
+                int end = top.Index + top.Length;
+                for (int depth = 0; end < sql.Length && !(depth == 0 && (sql[end] == ')' || sql[end] == ';')); end++)
+                {
+                    depth += sql[end] == '(' ? 1 : sql[end] == ')' ? -1 : 0;
+                }
+                string limit = top.Groups[1].Success ? top.Groups[1].Value : top.Groups[2].Value;
+                sql = sql.Substring(0, top.Index) + sql.Substring(top.Index + top.Length, end - top.Index - top.Length) + " LIMIT " + limit + " " + sql.Substring(end);
+            }
+            return sql;
+        }
+    }
+}
