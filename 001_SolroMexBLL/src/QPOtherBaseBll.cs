@@ -100,19 +100,17 @@ namespace SolroMex.BLL
         ///<returns>返回列表的数据集，指定的数据失败则返回null。</returns>
         public DataSet GetNewsList(int pageIndex, int pageSize, int? classId = null, short? showType = null)
         {
-            // The news set is cached under one fixed key, independent of pageIndex, pageSize,
-            // classId and showType.
+            // Each page and filter is cached under its own key.
             DataSet ds;
-            // Whichever call fills the cache decides which page and filter are served to every
-            // caller until the entry expires.
-            object obj = DataCache.GetCacheByExpire(CacheKey.ServerNewsInfo);
+            string cacheKey = CacheKey.ServerNewsInfo + "-" + pageIndex + "-" + pageSize + "-" + classId + "-" + showType;
+            object obj = DataCache.GetCacheByExpire(cacheKey);
             if (obj == null)
             {
                 // The optional classId and showType are passed through as null when omitted, and
                 // the data layer decides what null means.
                 ds = QPOtherBaseDalObj.GetNewsList(pageIndex, pageSize, classId, showType);
                 // Expires newsCacheTimeOut minutes after loading, with no sliding window.
-                DataCache.SetCacheAndExpire(CacheKey.ServerNewsInfo, ds, DateTime.Now.AddMinutes(newsCacheTimeOut), TimeSpan.Zero);
+                DataCache.SetCacheAndExpire(cacheKey, ds, DateTime.Now.AddMinutes(newsCacheTimeOut), TimeSpan.Zero);
             }
             else
             {

@@ -77,11 +77,11 @@ namespace SolroMex.DAL.Treasure
             {
                 GameScoreInfo model = new GameScoreInfo();
                 List<SolroMex.Model.Treasure.GameScoreInfo> list = new List<SolroMex.Model.Treasure.GameScoreInfo>();
-                // NextResult moves to the following result set before each bind.
-                while (dataReader.NextResult())
+                // Each row is bound; the output values are set once the reader is closed.
+                while (dataReader.Read())
                     list.Add(model.ReaderBind(dataReader));
+                dataReader.Close();
                 object objErrMsg = dbAccount.GetParameterValue(dbCommand, "ErrorDescribe");
-                // The return value is read only after the reader is opened inside the using block.
                 // Its text is parsed as an int, so a null return value would make this throw.
                 var code = int.Parse(dbAccount.GetParameterValue(dbCommand, "RETURN_VALUE").ToString());
                 // A non-blank error text takes precedence over the return code. The caller gets an
@@ -120,8 +120,9 @@ namespace SolroMex.DAL.Treasure
             {
                 GameScoreInfo model = new GameScoreInfo();
                 List<SolroMex.Model.Treasure.GameScoreInfo> list = new List<SolroMex.Model.Treasure.GameScoreInfo>();
-                while (dataReader.NextResult())
+                while (dataReader.Read())
                     list.Add(model.ReaderBind(dataReader));
+                dataReader.Close();
                 // The ErrorDescribe and return-value handling is the same as in InsureIn.
                 object objErrMsg = dbAccount.GetParameterValue(dbCommand, "ErrorDescribe");
                 var code = int.Parse(dbAccount.GetParameterValue(dbCommand, "RETURN_VALUE").ToString());

@@ -1,0 +1,1 @@
+SELECT UserID, ClientIP, MachineID, LogonDate FROM RecordLogon WHERE UserID = @UserID ORDER BY LogonDate DESC, ID DESC;

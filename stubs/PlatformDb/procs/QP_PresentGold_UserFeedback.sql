@@ -1,0 +1,1 @@
+INSERT INTO UserFeedback (UserID, Type, UserSuggest, UserCelluar) VALUES (@UserID, @Type, @UserSuggest, @UserCelluar);

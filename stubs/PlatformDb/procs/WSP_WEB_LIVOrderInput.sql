@@ -1,0 +1,8 @@
+-- Tops up account @Accounts with the unused card @SerialID of @Password; an error text otherwise.
+SELECT CASE WHEN EXISTS (SELECT 1 FROM LivCard WHERE SerialID = @SerialID AND Password = @Password AND UseDate IS NULL)
+    AND EXISTS (SELECT 1 FROM AccountsInfo WHERE Accounts = @Accounts) THEN '' ELSE '卡号或密码错误' END AS strErrorDescribe;
+UPDATE GameScoreInfo SET Score = Score + (SELECT CardPrice FROM LivCard WHERE SerialID = @SerialID)
+WHERE UserID = (SELECT UserID FROM AccountsInfo WHERE Accounts = @Accounts) AND EXISTS (SELECT 1 FROM LivCard WHERE SerialID = @SerialID AND Password = @Password AND UseDate IS NULL);
+UPDATE LivCard SET UseDate = datetime('now', 'localtime'), UserID = (SELECT UserID FROM AccountsInfo WHERE Accounts = @Accounts)
+WHERE SerialID = @SerialID AND Password = @Password AND UseDate IS NULL AND EXISTS (SELECT 1 FROM AccountsInfo WHERE Accounts = @Accounts);
+SELECT c.SerialID, c.CardPrice, a.Accounts, g.Score FROM LivCard c JOIN AccountsInfo a ON a.UserID = c.UserID JOIN GameScoreInfo g ON g.UserID = c.UserID WHERE c.SerialID = @SerialID;
