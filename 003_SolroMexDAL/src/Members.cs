@@ -1059,12 +1059,12 @@ namespace SolroMex.DAL
             ojb = dataReader["Gold"];
             if (ojb != null && ojb != DBNull.Value)
             {
-                model.Gold = (long)ojb;
+                model.Gold = Convert.ToInt64(ojb);
             }
             ojb = dataReader["Revenue"];
             if (ojb != null && ojb != DBNull.Value)
             {
-                model.Revenue = (long)ojb;
+                model.Revenue = Convert.ToInt64(ojb);
             }
             
             return model;

@@ -180,7 +180,7 @@ namespace SolroMex.DAL
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select  ProxyId,F_ProxyParentPath,F_BelongsAgent,F_Account,F_Password,F_Name,"+
                 "F_Phone,F_qq,F_TmpTax,F_TotalDownScore,F_TotalUpScore,F_AssignProportion,F_IsUse,F_IsOnLine," +
-                "F_LastOnLine,F_LastOffLine,F_LoginIP,F_RegisterDate,F_RegisterIP,F_AllowCreate,F_InitDeposit,F_ProxyLevel,F_ProfitProportion from ProxyInfo ");
+                "F_LastOnLine,F_LastOffLine,F_LoginIP,F_RegisterDate,F_RegisterIP,F_AllowCreate,F_InitDeposit,F_ProxyLevel,F_ProfitProportion,F_BankPassword,F_Score,F_AllTax,F_FreezeState,Members,ActiveMembers from ProxyInfo ");
             strSql.Append(" where F_ProxyId=@ProxyID ");
             Database DB = DatabaseFactory.CreateDatabase();
             DbCommand cmd = DB.GetSqlStringCommand(strSql.ToString());
@@ -208,7 +208,7 @@ namespace SolroMex.DAL
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select  ProxyId,F_ProxyParentPath,F_BelongsAgent,F_Account,F_Password,F_Name," +
                 "F_Phone,F_qq,F_TmpTax,F_TotalDownScore,F_TotalUpScore,F_AssignProportion,F_IsUse,F_IsOnLine," +
-                "F_LastOnLine,F_LastOffLine,F_LoginIP,F_RegisterDate,F_RegisterIP,F_AllowCreate,F_InitDeposit,F_ProxyLevel,F_ProfitProportion from ProxyInfo ");
+                "F_LastOnLine,F_LastOffLine,F_LoginIP,F_RegisterDate,F_RegisterIP,F_AllowCreate,F_InitDeposit,F_ProxyLevel,F_ProfitProportion,F_BankPassword,F_Score,F_AllTax,F_FreezeState,Members,ActiveMembers from ProxyInfo ");
             strSql.Append(" where F_Account = @UserName");
             Database db = (Database)DatabaseFactory.CreateDatabase();
             DbCommand cmd = db.GetSqlStringCommand(strSql.ToString());
@@ -654,7 +654,7 @@ namespace SolroMex.DAL
             Database db;
             strSql.Append("select  ProxyId,F_ProxyParentPath,F_BelongsAgent,F_Account,F_Password,F_Name," +
                 "F_Phone,F_qq,F_TmpTax,F_TotalDownScore,F_TotalUpScore,F_AssignProportion,F_IsUse,F_IsOnLine," +
-                "F_LastOnLine,F_LastOffLine,F_LoginIP,F_RegisterDate,F_RegisterIP,F_AllowCreate,F_InitDeposit,F_ProxyLevel,F_ProfitProportion from ProxyInfo ");
+                "F_LastOnLine,F_LastOffLine,F_LoginIP,F_RegisterDate,F_RegisterIP,F_AllowCreate,F_InitDeposit,F_ProxyLevel,F_ProfitProportion,F_BankPassword,F_Score,F_AllTax,F_FreezeState,Members,ActiveMembers from ProxyInfo ");
             strSql.Append(" where F_Account=@F_Account and F_Password = @F_Password");
             db = (Database)DatabaseFactory.CreateDatabase();
             DbCommand dbCmd = db.GetSqlStringCommand(strSql.ToString());

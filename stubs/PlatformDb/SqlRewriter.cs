@@ -12,6 +12,7 @@ namespace PlatformDb
             { @"(?i)@@identity|\bscope_identity\s*\(\s*\)", "last_insert_rowid()" },
             { @"(?i)\bdateadd\s*\(\s*day\s*,\s*(-?\d+)\s*,\s*getdate\s*\(\s*\)\s*\)", "datetime('now','localtime','$1 days')" },
             { @"(?i)\bgetdate\s*\(\s*\)", "datetime('now','localtime')" },
+            { @"'([^']*)'\s*\+\s*", "'$1' || " },
             { @"(?i)(\bselect\s+(?:top\s*(?:\(\s*@?\w+\s*\)|\d+)\s+)?)(\w+)\s*=\s*(\w+\s*\(\s*\)\s*over\s*\([^)]*\))", "$1$3 AS $2" },
         };
 

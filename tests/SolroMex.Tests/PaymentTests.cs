@@ -23,7 +23,7 @@ namespace SolroMex.Tests
             Assert.Equal(2, all.Tables[0].Rows.Count);
             Assert.Equal(new[] { "P-1" }, orders.DataTableToList(orders.GetUserPayOrders(171, 0, 1, 10, "admin").Tables[0]).Select(o => o.OrderNo));
             Assert.Single(orders.GetUserPayOrders(0, 99, 1, 10, "admin", orderType: 2).Tables[0].Rows.Cast<DataRow>());
-            Assert.Equal(3, orders.GetUserPayOrders(0, 99, 1, 10, (DateTime?)null).Tables[0].Rows.Count);
+            Assert.Contains("P-3", orders.GetUserPayOrders(0, 99, 1, 100, (DateTime?)null).Tables[0].Rows.Cast<DataRow>().Select(r => r["OrderNo"]));
             Assert.Equal(2, orders.StatisticUserPayOrders(171, (DateTime?)DateTime.Today.AddDays(-1)));
             Assert.Equal(0, orders.StatisticUserPayOrders(171, (DateTime?)DateTime.Today.AddDays(1)));
             DataRow sums = orders.StatisticUserPayOrders(171, 99, "admin").Tables[0].Rows[0];

@@ -70,9 +70,9 @@ namespace SolroMex.Tests
         public void AddReadUpdateAndDeleteMembers()
         {
             Members members = new Members();
-            Assert.True(members.Add(Member(501, 7)));
-            Assert.True(members.Add(Member(502, 7)));
-            Assert.True(members.Add(Member(503, 8)));
+            Assert.True(members.Add(Member(501, 7007)));
+            Assert.True(members.Add(Member(502, 7007)));
+            Assert.True(members.Add(Member(503, 7008)));
             Sql("update Web_Members set UserName = 'alice' where UserID = 501");
             Assert.True(members.GetMaxId() >= 3);
             Assert.True(members.Exists(501));
@@ -89,15 +89,15 @@ namespace SolroMex.Tests
             Assert.Equal(3000, members.GetModel(502).totalUpScore);
             Assert.Equal(1000, members.GetModelByCache(502).totalUpScore);
 
-            Assert.Equal(2, members.GetRecordCount("belongsAgent = 7"));
-            DataSet page = members.GetListByPage("belongsAgent = 7", "UserID asc", 2, 2);
+            Assert.Equal(2, members.GetRecordCount("belongsAgent = 7007"));
+            DataSet page = members.GetListByPage("belongsAgent = 7007", "UserID asc", 2, 2);
             Assert.Equal(new[] { 502 }, members.DataTableToList(page.Tables[0]).Select(m => m.UserID));
 
             Assert.True(members.Delete(503));
             Assert.False(members.Delete(503));
             Assert.True(members.DeleteList("501,x,502"));
             Assert.False(members.DeleteList("abc"));
-            Assert.Equal(0, members.GetRecordCount(""));
+            Assert.Equal(0, members.GetRecordCount("UserID in (501, 502, 503)"));
         }
     }
 

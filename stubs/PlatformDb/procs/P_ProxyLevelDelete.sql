@@ -1,0 +1,1 @@
+DELETE FROM ProxyLevel WHERE F_ID = @F_ID;
