@@ -156,10 +156,10 @@ namespace SolroMex.Common
 				ro = new Random(DateTime.Now.Millisecond);
 				int iro2 = ro.Next(0, 999);
 				var sro2 = iro2.ToString().PadLeft(3, '0');
-				// The name is today's yyyy-MM-dd, then "qrcode_", then yyMMdd, then three 3-digit
+				// The name is today's yyyy-MM-dd folder, then "qrcode_", then yyMMdd, then three 3-digit
 				// parts. Next(0, 999) yields 0–998, padded so 7 becomes "007", giving nine digits
 				// in all.
-				imgName = DateTime.Now.ToString("yyyy-MM-dd") + "qrcode_" + DateTime.Now.ToString("yyMMdd") + sro + sro1 + sro2 + ".png";
+				imgName = DateTime.Now.ToString("yyyy-MM-dd") + Path.DirectorySeparatorChar + "qrcode_" + DateTime.Now.ToString("yyMMdd") + sro + sro1 + sro2 + ".png";
 
 				// A folder named with today's date is created under the save path, and DeleteDir
 				// keeps folders carrying today's date.
@@ -187,7 +187,7 @@ namespace SolroMex.Common
 		{
 			Image img;
 			img = Image.FromFile(destImg);
-			if (img.Height != destImgHeight || img.Width != destImgHeight)
+			if (img.Height != destImgHeight || img.Width != destImgWidth)
 			{
 				img = KiResizeImage(img, destImgWidth, destImgHeight, 0);
 			}
@@ -196,7 +196,7 @@ namespace SolroMex.Common
 				g.DrawImage(imgBack, 0, 0, imgBack.Width, imgBack.Height);
 				// The icon is centred on the code: with a 300 px code and a 60 px icon it is drawn
 				// at 150 - 30 = 120.
-				g.DrawImage(img, imgBack.Width / 2 - img.Width / 2, imgBack.Width / 2 - img.Width / 2, img.Width, img.Height);
+				g.DrawImage(img, imgBack.Width / 2 - img.Width / 2, imgBack.Height / 2 - img.Height / 2, img.Width, img.Height);
 
 				GC.Collect();
 				return imgBack;
@@ -222,7 +222,7 @@ namespace SolroMex.Common
 
 			Image iconImg = Image.FromFile(destImg);
 			//插入的图片是否符合尺寸要求
-			if (iconImg.Height != destImgHeight || iconImg.Width != destImgHeight)
+			if (iconImg.Height != destImgHeight || iconImg.Width != destImgWidth)
 			{
 				iconImg = KiResizeImage(iconImg, destImgWidth, destImgHeight, 0);
 			}
@@ -231,7 +231,7 @@ namespace SolroMex.Common
 				gg.DrawImage(imgback, 0, 0, imgback.Width, imgback.Height);
 				// Centres the icon the same way as the other overload, e.g. 300 px background and
 				// 60 px icon give 120.
-				gg.DrawImage(iconImg, imgback.Width / 2 - iconImg.Width / 2, imgback.Width / 2 - iconImg.Width / 2, iconImg.Width, iconImg.Height);
+				gg.DrawImage(iconImg, imgback.Width / 2 - iconImg.Width / 2, imgback.Height / 2 - iconImg.Height / 2, iconImg.Width, iconImg.Height);
 				gg.Dispose();
 			}
 			GC.Collect();

@@ -29,10 +29,9 @@ namespace SolroMex.Common
 		/// </summary>
 		private static CookieContainer cookieContainer;
 		/// <summary>
-		/// Must be non-null before any request, because GetHttpWebRequest copies these headers onto
-		/// each request.
+		/// GetHttpWebRequest copies these headers onto each request.
 		/// </summary>
-		private WebHeaderCollection requestHeaders;
+		private WebHeaderCollection requestHeaders = new WebHeaderCollection();
 		private WebHeaderCollection responseHeaders;
 		/// <summary>
 		/// Must be positive; the read and write loops move at most this many bytes per step.

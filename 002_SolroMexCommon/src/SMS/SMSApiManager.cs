@@ -213,9 +213,8 @@ namespace SolroMex.Common.SMS
                 myDictionary.Add("username", account);
                 myDictionary.Add("password_md5", password);
                 SMSApiBase sMSApiBase = new SMSApiBase(SMSApiType.QueryBalance, myDictionary, RequestMethodType.GET);
-                // The reply is read into a local and nothing copies it into the result, so a
-                // successful call returns IsSuccess true with empty Status and Message.
                 string value = sMSApiBase.Result;
+                result.Status = value;
             }
             catch (Exception ex)
             {
