@@ -1,5 +1,3 @@
-using System;
-
 namespace SolroMex.Model
 {
     /// <summary>
