@@ -11,11 +11,6 @@ namespace SolroMex.Tests
         private readonly Members members = new Members();
         private readonly ProxyInfo agents = new ProxyInfo();
 
-        private static string[] Column(DataSet set, string name)
-        {
-            return set.Tables[0].Rows.Cast<DataRow>().Select(r => r[name].ToString()).ToArray();
-        }
-
         private static int Count(DataSet set)
         {
             return Convert.ToInt32(set.Tables[0].Rows[0][0]);

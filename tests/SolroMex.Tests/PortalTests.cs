@@ -10,11 +10,6 @@ namespace SolroMex.Tests
     {
         private readonly QPOtherBaseBll portal = new QPOtherBaseBll();
 
-        private static string[] Column(DataSet set, string name)
-        {
-            return set.Tables[0].Rows.Cast<DataRow>().Select(r => r[name].ToString()).ToArray();
-        }
-
         // J3
         [Fact]
         public void SettingsByNameAndThroughTheCache()

@@ -1,7 +1,9 @@
 using System;
 using System.Configuration;
+using System.Data;
 using System.Data.Common;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Web;
@@ -26,6 +28,14 @@ namespace SolroMex.Tests
             HttpUtility.UrlEncode("金 币", Encoding.UTF8);
             configSystem.SetValue(null, clientSystem);
             File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "platform-test.db"));
+        }
+
+        /// <summary>
+        /// The values of one column of the first table, as text.
+        /// </summary>
+        protected static string[] Column(DataSet set, string name)
+        {
+            return set.Tables[0].Rows.Cast<DataRow>().Select(r => r[name].ToString()).ToArray();
         }
 
         protected static object Sql(string sql)
