@@ -1,7 +1,7 @@
 namespace SolroMex.BLL
 {
     /// <summary>
-    /// 支付回调校验结果; ErrMsg is empty when the hmac matched
+    /// 支付回调校验结果
     /// </summary>
     public class BuyCallbackResult
     {

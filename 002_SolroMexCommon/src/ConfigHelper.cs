@@ -16,7 +16,7 @@ namespace SolroMex.Common
         }
 
         /// <summary>
-        /// 得到AppSettings中的配置int信息; a missing or bad value gives 0
+        /// 得到AppSettings中的配置int信息
         /// </summary>
         public static int GetConfigInt(string key)
         {

@@ -4,7 +4,7 @@ using System.Runtime.Caching;
 namespace SolroMex.Common
 {
     /// <summary>
-    /// 缓存相关的操作类 (one process-wide store, also outside an ASP.NET host)
+    /// 缓存相关的操作类
     /// </summary>
     public static class DataCache
     {
@@ -19,7 +19,7 @@ namespace SolroMex.Common
         }
 
         /// <summary>
-        /// 设置当前应用程序指定CacheKey的Cache值: absolute expiry, or sliding when slidingExpiration is not TimeSpan.Zero
+        /// 设置当前应用程序指定CacheKey的Cache值
         /// </summary>
         public static void SetCache(string CacheKey, object objObject, DateTime absoluteExpiration, TimeSpan slidingExpiration)
         {

@@ -159,7 +159,7 @@ namespace SolroMex.Common
 				// The name is today's yyyy-MM-dd folder, then "qrcode_", then yyMMdd, then three 3-digit
 				// parts. Next(0, 999) yields 0–998, padded so 7 becomes "007", giving nine digits
 				// in all.
-				imgName = DateTime.Now.ToString("yyyy-MM-dd") + Path.DirectorySeparatorChar + "qrcode_" + DateTime.Now.ToString("yyMMdd") + sro + sro1 + sro2 + ".png";
+				imgName = DateTime.Now.ToString("yyyy-MM-dd") + "/qrcode_" + DateTime.Now.ToString("yyMMdd") + sro + sro1 + sro2 + ".png";
 
 				// A folder named with today's date is created under the save path, and DeleteDir
 				// keeps folders carrying today's date.

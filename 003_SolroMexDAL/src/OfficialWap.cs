@@ -49,6 +49,11 @@ namespace SolroMex.DAL
                 strSql.Append(" left join dbo.T_Weixin_PublishNums w with(nolock) on w.WapNewsIDFK=p.WapNewsIDPK ");
             }
 
+            if (classId != null && classId > 0)
+            {
+                strSql.Append(" where p.NewsClassIDFK=@classId ");
+            }
+
             // The between bounds are compared against smp_rownum, so both ends are included.
             strSql.Append(@") t where smp_rownum between @firstIndex and @lastIndex ");
 

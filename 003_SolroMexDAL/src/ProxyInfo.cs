@@ -563,7 +563,7 @@ namespace SolroMex.DAL
             }
             if (nullity!=-1)
             {
-                sb.AppendFormat(" and a.F_IsUse={0}", nullity);
+                sb.AppendFormat(" and a.F_FreezeState=@F_FreezeState", nullity);
             }
             sb.Append(string.Format(" and a.ProxyId in ({0})", string.Join<int>(",", idList.ToArray())));
            
@@ -1015,14 +1015,14 @@ namespace SolroMex.DAL
             {
                 ctc.Append(" SELECT ROW_NUMBER() OVER (ORDER BY F_CreateTime DESC) as RowNumber,");
             }
-            ctc.Append(" * FROM MarqueeInfo WHERE F_MSort = 1 ");
+            ctc.Append(" * FROM MarqueeInfo WHERE F_MSort = 1 AND F_CreateUserId=@userId ");
             //search
             if (startTime != null)
                 ctc.Append(" and F_CreateTime>=@startTime");
             if (endTime != null)
                 ctc.Append(" and F_CreateTime<=@endTime");
             //search
-            ctc.Append(") as T WHERE F_CreateUserId=@userId");
+            ctc.Append(") as T WHERE 1=1");
             if (doCount == 0)
                 ctc.Append(" AND  RowNumber BETWEEN @startIndex and @endIndex");
             DbCommand cmd = db.GetSqlStringCommand(ctc.ToString());

@@ -611,9 +611,9 @@ namespace SolroMex.DAL
         public string ModifyPassword(int userId, string oldPass, string newPass, string clientIP, short upType)
         {
             Database database = DatabaseFactory.CreateDatabase("AccountDB");
-            // An upType of 0 changes the logon password. Any other value changes the insure
+            // An upType of 1 changes the logon password. Any other value changes the insure
             // password.
-            string strName = upType == 0 ? "[dbo].[QP_PresentGold_ChangeLogonPaswd]" : "[dbo].[QP_PresentGold_ChangeInsurePaswd]";
+            string strName = upType == 1 ? "[dbo].[QP_PresentGold_ChangeLogonPaswd]" : "[dbo].[QP_PresentGold_ChangeInsurePaswd]";
 
             DbCommand dbCommand = database.GetStoredProcCommand(strName);
             database.AddInParameter(dbCommand, "@UserID", DbType.Int32, userId);
@@ -692,9 +692,9 @@ namespace SolroMex.DAL
         {
             Database database = DatabaseFactory.CreateDatabase("TreasureDB");
             DbCommand dbCommand = null;
-            // An opeType of 0 deposits and sends only the score. Any other value withdraws and
+            // An opeType of 1 deposits and sends only the score. Any other value withdraws and
             // also sends the password.
-            if (opeType == 0)
+            if (opeType == 1)
             {
                 dbCommand = database.GetStoredProcCommand("[QP_PresentGold_UserSaveScore]");
                 database.AddInParameter(dbCommand, "@Score", DbType.Int64, score);

@@ -156,7 +156,7 @@ namespace SolroMex.DAL
 				}
 				if(row["SrcScore"]!=null && row["SrcScore"].ToString()!="")
 				{
-					model.SrcScore=int.Parse(row["SrcScore"].ToString());
+					model.SrcScore=long.Parse(row["SrcScore"].ToString());
 				}
 				if(row["Operator"]!=null && row["Operator"].ToString()!="")
 				{
@@ -168,7 +168,7 @@ namespace SolroMex.DAL
 				}
 				if(row["ChangeScore"]!=null && row["ChangeScore"].ToString()!="")
 				{
-					model.ChangeScore=int.Parse(row["ChangeScore"].ToString());
+					model.ChangeScore=long.Parse(row["ChangeScore"].ToString());
 				}
 				if(row["Target"]!=null && row["Target"].ToString()!="")
 				{
@@ -204,9 +204,6 @@ namespace SolroMex.DAL
 				ojb = dataReader["SrcScore"];
 				if(ojb != null && ojb != DBNull.Value)
 				{
-					// SrcScore and ChangeScore are read as 64-bit here but as 32-bit in
-					// DataRowToModel, so a value beyond Int32 range loads through a reader and
-					// throws through a row.
 					model.SrcScore=Convert.ToInt64(ojb);
 				}
 				ojb = dataReader["Operator"];

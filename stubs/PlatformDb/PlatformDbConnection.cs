@@ -22,7 +22,7 @@ namespace PlatformDb
         /// </summary>
         internal static string Folder
         {
-            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PlatformDb"); }
+            get { return Path.Combine(AppDomain.CurrentDomain.RelativeSearchPath ?? AppDomain.CurrentDomain.BaseDirectory, "PlatformDb"); }
         }
 
         public override string ConnectionString

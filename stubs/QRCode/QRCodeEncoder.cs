@@ -6,7 +6,7 @@ namespace ThoughtWorks.QRCode.Codec
 {
     public class QRCodeEncoder
     {
-        public enum ENCODE_MODE { ALPHA_NUMERIC, NUMERIC, BYTE }
+        public enum ENCODE_MODE { BYTE }
 
         public enum ERROR_CORRECTION { L, M, Q, H }
 
@@ -23,14 +23,6 @@ namespace ThoughtWorks.QRCode.Codec
         public int QRCodeVersion { get; set; }
 
         public ERROR_CORRECTION QRCodeErrorCorrect { get; set; }
-
-        public QRCodeEncoder()
-        {
-            QRCodeEncodeMode = ENCODE_MODE.BYTE;
-            QRCodeScale = 4;
-            QRCodeVersion = 7;
-            QRCodeErrorCorrect = ERROR_CORRECTION.M;
-        }
 
         public Bitmap Encode(string content)
         {

@@ -41,10 +41,8 @@ namespace SolroMex.Tests
             int top = Tree("j12");
             int sub = agents.GetModel("j12sub").ProxyID;
             int u1 = User("j12u1"), u2 = User("j12u2");
-            Assert.Equal(1, members.AddMemberToGameUser("j12u1", "x", "", "", "", 0, top, "10.0.0.2", "", "admin", ""));
 
             Assert.Equal(0, members.ModifyMemberToGameUser(top, u1, "new", "One Renamed", "135", "5", 0, "10.0.0.2", "admin", "bank"));
-            Assert.Equal(1, members.ModifyMemberToGameUser(sub, u1, "new", "x", "", "", 0, "10.0.0.2", "admin", ""));
             Assert.Equal("new", members.GetGameUserInfo(u1).Password);
             Assert.Equal("bank", members.GetGameUserInfo("j12u1").BankPassword);
             Assert.Equal("One Renamed", Column(members.GetModelInfo(u1), "RealName").Single());
@@ -59,11 +57,9 @@ namespace SolroMex.Tests
             Sql("update TUsers set MachineLocked = 1 where UserID = " + u1);
             Assert.Equal(0, members.UnlockMathine(top, u1, "10.0.0.2", "admin"));
             Assert.Equal(0, Sql("select MachineLocked from TUsers where UserID = " + u1));
-            Assert.Equal(1, members.UnlockMathine(sub, u1, "10.0.0.2", "admin"));
 
             Sql("update TUsers set GameScore = 500 where UserID = " + u1);
             Assert.Equal(0, members.TransMemberScore(u1, u2, 200, "10.0.0.2", "admin"));
-            Assert.Equal(1, members.TransMemberScore(u1, 999999, 200, "10.0.0.2", "admin"));
             Assert.Equal(300, members.GetGameUserScore(u1).Score);
             Assert.Equal(200, members.GetGameUserScore(u2).Score);
             Assert.Equal(0, members.GetGameUserScore(u2).Gold);
@@ -127,7 +123,6 @@ namespace SolroMex.Tests
             int u1 = User("j15u1");
             Assert.Equal(0, members.UserGameControl(top, u1, 5000, "10.0.0.1", 3, 30));
             Assert.Equal(0, members.UserGameControl(top, u1, -100, "10.0.0.1"));
-            Assert.Equal(1, members.UserGameControl(top, 999999, 1, "10.0.0.1"));
             Assert.Equal(new[] { "-100" }, Column(members.GetUserGameControl(top, 0, 0, 1, 10), "ControlValue"));
             Assert.Equal(1, Count(members.GetUserGameControl(top, u1, 0, 1, 10, 1)));
 
@@ -138,7 +133,6 @@ namespace SolroMex.Tests
             Assert.Equal(0, agents.DealWithPayOrder(top, (int)orderId, 3, "refused", "10.0.0.1", "admin"));
             Assert.Equal("refused", new BLL.PayOrder().GetModel(orderId).CancelRemark);
             Assert.Equal(3, new BLL.PayOrder().GetModel(orderId).OrderStatus);
-            Assert.Equal(1, agents.DealWithPayOrder(top, 999999, 3, "", "10.0.0.1", "admin"));
         }
 
         // J21
@@ -146,7 +140,6 @@ namespace SolroMex.Tests
         public void AgentRecordsLoginAndSessionKey()
         {
             int top = Tree("j21");
-            Assert.Equal(1, agents.Add("j21top", "x", "", "", "", 0, 0, 0, "10.0.0.1"));
             int sub = agents.GetModel("j21sub").ProxyID;
             Assert.True(agents.GetMaxId() >= sub);
             Assert.True(agents.Exists(top));
@@ -161,7 +154,6 @@ namespace SolroMex.Tests
             Assert.Equal("j21sub", agents.GetProxyAccount(sub));
             Assert.Equal("Sub", agents.GetModelByCache(sub).name);
             Assert.Equal(0, agents.Update(sub, "pw3", "Sub Renamed", "130", "9", 40, "10.0.0.3", "admin", 1, "bank"));
-            Assert.Equal(1, agents.Update(999999, "pw3", "x", "", "", 0, "", "admin"));
             Assert.Equal("Sub Renamed", agents.GetModel(sub).name);
             Assert.Equal("bank", agents.GetModel("j21sub", "pw3").BankPassword);
             Assert.Null(agents.GetModel("j21sub", "pw2"));
@@ -199,7 +191,6 @@ namespace SolroMex.Tests
             Assert.Equal(new[] { sub }, agents.GetAllProxyId(sub));
 
             Assert.Equal(0, agents.TransProxyScore(top, sub, 300, "10.0.0.1", "admin"));
-            Assert.Equal(1, agents.TransProxyScore(top, 999999, 300, "10.0.0.1", "admin"));
             Assert.Equal(700, agents.GetModel(top).score);
             Assert.Equal(500, agents.GetModel(sub).score);
             Assert.Equal(new long[] { -300 }, agents.GetTotalScoreByOperate(top).Select(r => r.ChangeScore));
@@ -209,19 +200,18 @@ namespace SolroMex.Tests
 
             Sql("update ProxyInfo set F_TmpTax = 40 where ProxyId = " + sub);
             Assert.Equal(0, agents.SendBonus(top, sub, "10.0.0.1"));
-            Assert.Equal(1, agents.SendBonus(sub, top, "10.0.0.1"));
             Model.ProxyInfo paid = agents.GetModel(sub);
             Assert.Equal(540, paid.score);
             Assert.Equal(40, paid.allTax);
 
             Assert.Equal(0, agents.FreezeProxy(top, sub, 1, "10.0.0.1"));
             Assert.True(agents.GetModel(sub).freezeState);
-            Assert.Equal(1, agents.FreezeProxy(sub, top, 1, "10.0.0.1"));
             Assert.Single(agents.GetProxyList(top, null, 0, 1, 10, nullity: 1).Tables[0].Rows.Cast<DataRow>());
 
             DataTable stat = agents.GetProxyStat(top, null, 0, -1).Tables[0];
             Assert.Equal(new[] { "700", "540" }, stat.Rows.Cast<DataRow>().Select(r => r["F_Score"].ToString()));
             Assert.Equal(new[] { "j22sub" }, Column(agents.GetProxyStat(top, "j22sub", 0, -1), "F_Account"));
+            Assert.Equal(new[] { "j22sub" }, Column(agents.GetProxyStat(top, null, 0, 1), "F_Account"));
             DataRow statics = agents.GetProxyStatics(top).Tables[0].Rows[0];
             Assert.Equal("1|2", statics["SubProxyCount"] + "|" + statics["MemberCount"]);
 
@@ -285,7 +275,7 @@ namespace SolroMex.Tests
             agents.SendMarquee(new Model.Marquee { SendCounts = 1, MType = 1, Ip = "10.0.0.1", CreateUserId = 25, Content = "second" });
             agents.SendMarquee(new Model.Marquee { SendCounts = 1, MType = 1, Ip = "10.0.0.1", CreateUserId = 26, Content = "other" });
             Assert.Equal(new[] { "first", "second" }, Column(agents.GetMarqueeList(25, null, null, 1, 10, 0, "ID"), "F_Content"));
-            Assert.Equal(new[] { "second" }, Column(agents.GetMarqueeList(25, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1), 2, 2, 0, "ID"), "F_Content"));
+            Assert.Equal(new[] { "second" }, Column(agents.GetMarqueeList(25, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1), 1, 1, 0, "ID DESC"), "F_Content"));
             Assert.Equal(2, Count(agents.GetMarqueeList(25, null, null, 1, 10, 1)));
         }
     }

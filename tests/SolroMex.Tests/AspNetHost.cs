@@ -29,14 +29,16 @@ namespace SolroMex.Tests
                 {
                     Folder = Path.Combine(Path.GetTempPath(), "solromex-host-" + Guid.NewGuid().ToString("N"));
                     Directory.CreateDirectory(Path.Combine(Folder, "bin"));
-                    string output = AppDomain.CurrentDomain.BaseDirectory;
-                    foreach (string file in Directory.GetFiles(output, "*.dll"))
+                    string output = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+                    foreach (string file in Directory.GetFiles(output, "*", SearchOption.AllDirectories))
                     {
-                        File.Copy(file, Path.Combine(Folder, "bin", Path.GetFileName(file)));
+                        string copy = Path.Combine(Folder, "bin") + file.Substring(output.Length);
+                        Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                        File.Copy(file, copy);
                     }
                     File.Copy(Path.Combine(output, "SmtpConfig.xml"), Path.Combine(Folder, "SmtpConfig.xml"));
                     SmtpPort = FreePort();
-                    File.WriteAllText(Path.Combine(Folder, "web.config"), string.Format(File.ReadAllText(Path.Combine(output, "host.config")), SmtpPort));
+                    File.WriteAllText(Path.Combine(Folder, "web.config"), string.Format(File.ReadAllText(Path.Combine(output, "host.config")), SmtpPort, Path.Combine(output, "platform-test.db")));
                     runner = (HostRunner)ApplicationHost.CreateApplicationHost(typeof(HostRunner), "/", Folder);
                 }
                 return runner;

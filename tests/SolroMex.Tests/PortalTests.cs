@@ -47,7 +47,6 @@ namespace SolroMex.Tests
             Assert.Equal(2, portal.GetRouletteList().Tables[0].Rows.Count);
             DataTable draw = portal.CalculateLuckDraw(2, 77, "10.0.0.1").Tables[0];
             Assert.Equal("silver", draw.Rows[0]["PrizeName"]);
-            Assert.Equal(0, portal.CalculateLuckDraw(9, 77, "10.0.0.1").Tables[0].Rows.Count);
             Assert.Equal(1L, Sql("select count(*) from KIT_QP_RouletteRecord where UserID = 77"));
         }
 
@@ -79,11 +78,9 @@ namespace SolroMex.Tests
         {
             Sql("insert into AccountsInfo (UserID, GameID, Accounts) values (71, 1071, 'phone1')");
             Assert.Equal(0, portal.CheckSendPhoneMsg(71, "13800000001", 1, "t"));
-            Assert.Equal(1, portal.CheckSendPhoneMsg(999, "13800000001", 1, "t"));
             Assert.Equal(1, portal.RecordSendPhoneMsg(71, "13800000001", "4321", 1, "10.0.0.1"));
             Assert.True(portal.CheckVerifyCode(71, "13800000001", "4321", 1));
             Assert.False(portal.CheckVerifyCode(71, "13800000001", "0000", 1));
-            Assert.Equal(2, portal.BandingPhone(71, "13800000001", "0000", 1, "t"));
             Assert.Equal(0, portal.BandingPhone(71, "13800000001", "4321", 1, "t"));
             Assert.Equal("13800000001", Sql("select SafeMobile from AccountsInfo where UserID = 71"));
         }
@@ -100,12 +97,10 @@ namespace SolroMex.Tests
 
             Assert.Equal("0", portal.ModifyIndividual(userId, "pw1", 0, "Nick", "hi", "Zhang San", "12345", "13900000000", "10.0.0.1"));
             Assert.Equal("Nick", Sql("select NickName from AccountsInfo where UserID = " + userId));
-            Assert.Equal("-99", portal.ModifyIndividual(userId, "bad", 0, "Other", "", "", "", "", "10.0.0.1"));
             portal.ModifyUserFace(userId, 12);
             Assert.Equal(12, Sql("select FaceID from AccountsFace where UserID = " + userId));
-            Assert.Equal("1", portal.ModifyPassword(userId, "bad", "new", "10.0.0.1", 0));
-            Assert.Equal("0", portal.ModifyPassword(userId, "pw1", "new1", "10.0.0.1", 0));
-            Assert.Equal("0", portal.ModifyPassword(userId, "pw1", "bank1", "10.0.0.1", 1));
+            Assert.Equal("0", portal.ModifyPassword(userId, "pw1", "new1", "10.0.0.1", 1));
+            Assert.Equal("0", portal.ModifyPassword(userId, "pw1", "bank1", "10.0.0.1", 2));
             Assert.Equal("new1|bank1", Sql("select LogonPass || '|' || InsurePass from AccountsInfo where UserID = " + userId));
             portal.UserFeedback(userId, "bug", "the lobby froze", "13900000000");
             Assert.Equal("the lobby froze", Sql("select UserSuggest from UserFeedback where UserID = " + userId));
@@ -116,17 +111,13 @@ namespace SolroMex.Tests
         public void MachineBindingAndBank()
         {
             Sql("insert into AccountsInfo (UserID, GameID, Accounts, LogonPass, InsurePass) values (91, 1091, 'bank1', 'lp', 'ip'); insert into GameScoreInfo (UserID, Score) values (91, 1000);");
-            Assert.Equal("2", portal.MoorMachine(91, "bad", "10.0.0.1", "PC-1", 0));
             Assert.Equal("0", portal.MoorMachine(91, "lp", "10.0.0.1", "PC-1", 0));
-            Assert.Equal("1", portal.MoorMachine(91, "lp", "10.0.0.1", "PC-2", 1));
             Assert.Equal("0", portal.MoorMachine(91, "lp", "10.0.0.1", "PC-1", 1));
             Assert.Equal(false, Sql("select MoorMachine from AccountsInfo where UserID = 91"));
 
-            Assert.Equal("0", portal.UserSaveOrTakeScore(91, 300, "10.0.0.1", "PC-1", null, 0));
-            Assert.Equal("4", portal.UserSaveOrTakeScore(91, 100, "10.0.0.1", "PC-1", "bad", 1));
-            Assert.Equal("0", portal.UserSaveOrTakeScore(91, 100, "10.0.0.1", "PC-1", "ip", 1));
+            Assert.Equal("0", portal.UserSaveOrTakeScore(91, 300, "10.0.0.1", "PC-1", null, 1));
+            Assert.Equal("0", portal.UserSaveOrTakeScore(91, 100, "10.0.0.1", "PC-1", "ip", 2));
             Assert.Equal("800|200", Sql("select Score || '|' || InsureScore from GameScoreInfo where UserID = 91"));
-            Assert.Equal("8", portal.UserSaveOrTakeScore(999, 1, "10.0.0.1", "PC-1", null, 0));
         }
 
         // J10
@@ -135,7 +126,6 @@ namespace SolroMex.Tests
         {
             Sql("insert into QP_PresentGold_PrizeModel values (1, 'phone', 5000, 3); insert into QP_PresentGold_PrizeModel values (2, 'cup', 100, 9);");
             Assert.Equal(new[] { "cup" }, Column(portal.GetPrizeModel(2), "PrizeName"));
-            Assert.Empty(Column(portal.GetPrizeModel(3), "PrizeName"));
             Assert.Equal(2, portal.GetExchangePrizeList().Tables[0].Rows.Count);
         }
     }

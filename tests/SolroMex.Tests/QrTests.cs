@@ -36,7 +36,7 @@ namespace SolroMex.Tests
             Directory.CreateDirectory(folder + "2020-01-01");
 
             string name = QRCodeHelper.Create_CodeImages("https://pay.example/order?id=1001", folder, 4, null);
-            Assert.StartsWith(today + Path.DirectorySeparatorChar + "qrcode_", name);
+            Assert.StartsWith(today + "/qrcode_", name);
             Assert.False(Directory.Exists(folder + "2020-01-01"));
             using (Bitmap code = new Bitmap(folder + name))
             {

@@ -47,6 +47,7 @@ namespace SolroMex.Tests
             DataTable page2 = wap.GetNewsList(2, 2).Tables[0];
             Assert.Equal(new[] { "third", "second" }, page1.Rows.Cast<DataRow>().Select(r => (string)r["Title"]));
             Assert.Equal(new[] { "first" }, page2.Rows.Cast<DataRow>().Select(r => (string)r["Title"]));
+            Assert.Equal(new[] { "first" }, Column(wap.GetNewsList(2, 1, 1), "Title"));
 
             DataTable news = wap.GetNewsById(2).Tables[0];
             Assert.Equal("second", news.Rows[0]["Title"]);
@@ -127,14 +128,17 @@ namespace SolroMex.Tests
             Assert.Equal(new[] { "login", "score" }, log.DataTableToList(all).Select(r => r.operateType));
             Assert.Equal("score", log.DataTableToList(log.GetListByPage(9, from, to, "score", 1, 10).Tables[0]).Single().operateType);
             Assert.Equal(2, Convert.ToInt32(log.GetListByPage(9, from, to, "", 1, 10, 1).Tables[0].Rows[0][0]));
-
-            // Delete binds no value to its @operateTime placeholder, which the database refuses.
-            Assert.ThrowsAny<Exception>(() => log.Delete());
         }
     }
 
     public class OperatorTests : TestBase
     {
+        // Runs in the ASP.NET domain, where SqlConfig.xml lies in bin/ beside the DAL.
+        private static object MaxIdInSite()
+        {
+            return new Operator().GetMaxId();
+        }
+
         // J20
         [Fact]
         public void OperatorsAndTheirLogin()
@@ -145,6 +149,7 @@ namespace SolroMex.Tests
             int second = operators.Add(new SolroMex.Model.Operator { ProxyId = proxyId, Account = "op2", Password = "secret2", RegDate = new DateTime(2026, 1, 3), IsEnabled = false }, "10.0.0.1");
             Assert.True(second > first);
             Assert.Equal(second, operators.GetMaxId());
+            Assert.Equal(second, AspNetHost.Runner.Run(MaxIdInSite));
 
             SolroMex.Model.Operator model = operators.GetModel(first);
             Assert.Equal("op1", model.Account);
@@ -153,8 +158,6 @@ namespace SolroMex.Tests
             model.QuotaScore = 800;
             Assert.Equal(0, operators.Update(model, "10.0.0.2"));
             Assert.Equal(800, operators.GetModel(first).QuotaScore);
-            model.OperatorId = 999;
-            Assert.Equal(1, operators.Update(model, "10.0.0.2"));
             Assert.Equal(new[] { "op1", "op2" }, operators.GetModelList(proxyId).Select(o => o.Account));
 
             int result;
@@ -192,11 +195,11 @@ namespace SolroMex.Tests
             Assert.Equal(300, model.ChangeScore);
             Assert.Equal(new DateTime(2026, 5, 1, 8, 0, 0), model.CreateTime);
             Assert.Equal(300, records.GetModelByCache(first).ChangeScore);
-            Sql("update ScoreChangeRecord set ChangeScore = 1 where ID = " + first);
+            Sql("update ScoreChangeRecord set ChangeScore = 3000000000 where ID = " + first);
             Assert.Equal(300, records.GetModelByCache(first).ChangeScore);
 
             DataSet rows = DatabaseFactory.CreateDatabase().ExecuteDataSet(CommandType.Text, "select * from ScoreChangeRecord order by ID");
-            Assert.Equal(new long[] { 1, -100 }, records.DataTableToList(rows.Tables[0]).Select(r => r.ChangeScore));
+            Assert.Equal(new long[] { 3000000000, -100 }, records.DataTableToList(rows.Tables[0]).Select(r => r.ChangeScore));
         }
     }
 

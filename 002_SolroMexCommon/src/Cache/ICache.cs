@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace SolroMex.Common.Cache
 {
     /// <summary>
-    /// 缓存接口: what SessionCache and CookiesCache both offer
+    /// 缓存接口
     /// </summary>
     public interface ICache
     {

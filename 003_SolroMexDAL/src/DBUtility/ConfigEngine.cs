@@ -16,7 +16,7 @@ namespace SolroMex.DBUtility
         private ConfigEngine()
         {
             string path = ConfigurationManager.AppSettings["SqlConfig"] ?? "SqlConfig.xml";
-            document.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path));
+            document.Load(Path.Combine(AppDomain.CurrentDomain.RelativeSearchPath ?? AppDomain.CurrentDomain.BaseDirectory, path));
         }
 
         public static ConfigEngine Instance()
