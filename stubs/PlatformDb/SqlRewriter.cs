@@ -1,4 +1,5 @@
 // Part of the platform database stand-in: rewrites the few SQL Server idioms of the DAL's SQL text that SQLite lacks. A short list of replacements, no parser.
+using System;
 using System.Text.RegularExpressions;
 
 namespace PlatformDb
@@ -18,6 +19,8 @@ namespace PlatformDb
 
         private static readonly Regex Top = new Regex(@"(?i)\btop\s*(?:\(\s*(@?\w+)\s*\)|(\d+))\s*");
 
+        private static readonly Regex Union = new Regex(@"\G(?i)\s+union\b");
+
         public static string Rewrite(string sql)
         {
             for (int i = 0; i < Replacements.GetLength(0); i++)
@@ -28,12 +31,20 @@ namespace PlatformDb
             while ((top = Top.Match(sql)).Success)
             {
                 int end = top.Index + top.Length;
-                for (int depth = 0; end < sql.Length && !(depth == 0 && (sql[end] == ')' || sql[end] == ';')); end++)
+                for (int depth = 0; end < sql.Length && !(depth == 0 && (sql[end] == ')' || sql[end] == ';' || Union.IsMatch(sql, end))); end++)
                 {
                     depth += sql[end] == '(' ? 1 : sql[end] == ')' ? -1 : 0;
                 }
                 string limit = top.Groups[1].Success ? top.Groups[1].Value : top.Groups[2].Value;
-                sql = sql.Substring(0, top.Index) + sql.Substring(top.Index + top.Length, end - top.Index - top.Length) + " LIMIT " + limit + " " + sql.Substring(end);
+                string select = sql.Substring(top.Index + top.Length, end - top.Index - top.Length) + " LIMIT " + limit + " ";
+                int start = top.Index;
+                if (Union.IsMatch(sql, end))
+                {
+                    // A TOP limits only its own SELECT; SQLite takes a LIMIT before UNION only inside a subquery.
+                    start = sql.LastIndexOf("select", top.Index, StringComparison.OrdinalIgnoreCase);
+                    select = "SELECT * FROM (" + sql.Substring(start, top.Index - start) + select + ")";
+                }
+                sql = sql.Substring(0, start) + select + sql.Substring(end);
             }
             return sql;
         }

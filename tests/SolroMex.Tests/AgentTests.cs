@@ -204,12 +204,12 @@ namespace SolroMex.Tests
             Assert.Equal(540, paid.score);
             Assert.Equal(40, paid.allTax);
 
-            Assert.Equal(0, agents.FreezeProxy(top, sub, 1, "10.0.0.1"));
+            Assert.Equal(0, agents.FreezeProxy(sub, 0, 1, "10.0.0.1"));
             Assert.True(agents.GetModel(sub).freezeState);
             Assert.Single(agents.GetProxyList(top, null, 0, 1, 10, nullity: 1).Tables[0].Rows.Cast<DataRow>());
 
             DataTable stat = agents.GetProxyStat(top, null, 0, -1).Tables[0];
-            Assert.Equal(new[] { "700", "540" }, stat.Rows.Cast<DataRow>().Select(r => r["F_Score"].ToString()));
+            Assert.Equal(new[] { "660", "540" }, stat.Rows.Cast<DataRow>().Select(r => r["F_Score"].ToString()));
             Assert.Equal(new[] { "j22sub" }, Column(agents.GetProxyStat(top, "j22sub", 0, -1), "F_Account"));
             Assert.Equal(new[] { "j22sub" }, Column(agents.GetProxyStat(top, null, 0, 1), "F_Account"));
             DataRow statics = agents.GetProxyStatics(top).Tables[0].Rows[0];

@@ -13,7 +13,7 @@ namespace SolroMex.Tests
         [Fact]
         public void PayOrdersAddListCountAndRead()
         {
-            Sql("insert into TUsers (UserID, UserName, ParentUserId) values (171, 'payer', 5)");
+            Sql("insert into TUsers (UserID, UserName, ParentUserId) values (171, 'payer', 5); insert into TUsers (UserID, UserName) values (172, 'other')");
             BLL.PayOrder orders = new BLL.PayOrder();
             Assert.Equal(0, orders.AddPayOrder(171, "P-1", 0, 100, 10000, 1, "first"));
             Assert.Equal(0, orders.AddPayOrder(171, "P-2", 1, 50, 5000, 2, "second", "T-2"));
@@ -44,7 +44,7 @@ namespace SolroMex.Tests
         {
             Sql("insert into AccountsInfo (UserID, GameID, Accounts) values (181, 1181, 'buyer'); insert into GameScoreInfo (UserID, Score) values (181, 0);"
                 + "insert into GlobalShareConfig values (10); insert into LivCard (SerialID, Password, CardPrice) values ('C-1', 'cp', 300);"
-                + "insert into TUsers (UserID, UserName, Password, BankPassword, AgentID) values (181, 'buyer', 'p', 'b', '5');");
+                + "insert into TUsers (UserID, UserName, Password, BankPassword, ParentUserId) values (181, 'buyer', 'p', 'b', 5);");
             OnLinePayOrder online = new OnLinePayOrder();
             Assert.Equal("O-1", online.RequestOrder(1, 3, "buyer", "O-1", 0, 1, 500, "10.0.0.1"));
             Assert.Equal("O-2", online.RequestOrder(new Model.Treasure.OnlineOrder { OperUserID = 1, ShareID = 3, Accounts = "buyer", OrderID = "O-2", CardTotal = 1, OrderAmount = 70, IPAddress = "10.0.0.1" }));

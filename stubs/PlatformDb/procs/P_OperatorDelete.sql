@@ -1,1 +1,2 @@
+-- Deletes operator @OperatorId.
 DELETE FROM Operator WHERE OperatorId = @OperatorId;
