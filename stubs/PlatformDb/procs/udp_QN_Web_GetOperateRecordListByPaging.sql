@@ -1,8 +1,6 @@
 -- The log rows of @proxyId between @startTime and @endTime (of @operateType when given), numbered @startIndex to @endIndex; with @doCount 1, one row whose first cell is their count.
-SELECT * FROM (SELECT ROW_NUMBER() OVER (ORDER BY operateTime DESC, ID DESC) AS RowNumber, userId, operateType, operateContent, operateIp, beOperatePerson, operateTime
+WITH r AS (SELECT ROW_NUMBER() OVER (ORDER BY operateTime DESC, ID DESC) AS RowNumber, userId, operateType, operateContent, operateIp, beOperatePerson, operateTime
     FROM OperateRecord WHERE userId = @proxyId AND operateTime BETWEEN @startTime AND @endTime AND (IFNULL(@operateType, '') = '' OR operateType = @operateType))
-WHERE @doCount <> 1 AND RowNumber BETWEEN @startIndex AND @endIndex
+SELECT * FROM r WHERE @doCount <> 1 AND RowNumber BETWEEN @startIndex AND @endIndex
 UNION ALL
-SELECT * FROM (SELECT COUNT(*), NULL, NULL, NULL, NULL, NULL, NULL FROM OperateRecord
-    WHERE userId = @proxyId AND operateTime BETWEEN @startTime AND @endTime AND (IFNULL(@operateType, '') = '' OR operateType = @operateType))
-WHERE @doCount = 1;
+SELECT COUNT(*), NULL, NULL, NULL, NULL, NULL, NULL FROM r HAVING @doCount = 1;
