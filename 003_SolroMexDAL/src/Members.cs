@@ -473,16 +473,14 @@ namespace SolroMex.DAL
 
             var proxIds = new List<int>();
 
-            if (lowerProxyId <= 0)
-            {
-                var dt = db.GetStoredProcCommand("XGP_GetAgencyAll");
-                db.AddInParameter(dt, "@UserID", DbType.Int32, proxyId);
-                var dr = db.ExecuteDataSet(dt);
+            // Both paths below filter on the agent's tree.
+            var dt = db.GetStoredProcCommand("XGP_GetAgencyAll");
+            db.AddInParameter(dt, "@UserID", DbType.Int32, proxyId);
+            var dr = db.ExecuteDataSet(dt);
 
-                foreach (System.Data.DataRow item in dr.Tables[0].Rows)
-                {
-                    proxIds.Add(Convert.ToInt32(item["UserId"].ToString()));
-                }
+            foreach (System.Data.DataRow item in dr.Tables[0].Rows)
+            {
+                proxIds.Add(Convert.ToInt32(item["UserId"].ToString()));
             }
 
             StringBuilder strSql = new StringBuilder();
@@ -792,8 +790,8 @@ namespace SolroMex.DAL
         /// </summary>
         public int TransMemberScore(int Sender,int Receiver,long Amount,string IP,string handlerUserAccount)
         { 
-            var orderId = DateTime.Now.ToString("yyyyMMdd");
-            var random = new Random();
+            var orderId = DateTime.Now.ToString("yyyyMMddHHmmssfff");
+            var random = new Random(Guid.NewGuid().GetHashCode());
             var t = random.Next(1000, 9999).ToString();
             orderId += t;
             Microsoft.Practices.EnterpriseLibrary.Data.Database db = DatabaseFactory.CreateDatabase();

@@ -53,6 +53,10 @@ namespace SolroMex.DAL
             {
                 strSql.Append(" where p.NewsClassIDFK=@classId ");
             }
+            if (showType != null && showType > 0)
+            {
+                strSql.Append(classId != null && classId > 0 ? " and w.ShowType=@showType " : " where w.ShowType=@showType ");
+            }
 
             // The between bounds are compared against smp_rownum, so both ends are included.
             strSql.Append(@") t where smp_rownum between @firstIndex and @lastIndex ");

@@ -290,11 +290,11 @@ namespace SolroMex.DAL
                 }
                 if (row["F_AllTax"] != null && row["F_AllTax"].ToString() != "")
                 {
-                    model.allTax = int.Parse(row["F_AllTax"].ToString());
+                    model.allTax = long.Parse(row["F_AllTax"].ToString());
                 }
                 if (row["F_TmpTax"] != null && row["F_TmpTax"].ToString() != "")
                 {
-                    model.tmpTax = (long)int.Parse(row["F_TmpTax"].ToString());
+                    model.tmpTax = long.Parse(row["F_TmpTax"].ToString());
                 }
                 if (row["F_TotalUpScore"] != null && row["F_TotalUpScore"].ToString() != "")
                 {

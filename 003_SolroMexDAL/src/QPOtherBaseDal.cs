@@ -123,7 +123,7 @@ namespace SolroMex.DAL
 
             // The inner query must be closed before the page filter is applied to the numbered
             // rows.
-            strSql.Append(" ) as a  where IND>@PageStart");
+            strSql.Append(" order by SortId,ItemId DESC ) as a  where IND>@PageStart order by IND");
 
             Database database = DatabaseFactory.CreateDatabase("PlatformStatisticsDB");
             DbCommand dbCommand = database.GetSqlStringCommand(strSql.ToString());

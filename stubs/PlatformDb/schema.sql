@@ -3,7 +3,7 @@ CREATE TABLE QPGameKind (KindID int PRIMARY KEY, SortID int, ServerName nvarchar
 CREATE TABLE Co_SystemStatusInfo (StatusName nvarchar(50) PRIMARY KEY, StatusValue int, StatusString nvarchar(200), StatusTip nvarchar(200), StatusDescription nvarchar(200));
 CREATE TABLE T_NewsClass (NewsClassIDPK int PRIMARY KEY, NewsClassName nvarchar(50));
 CREATE TABLE O_NewsCotent (WapNewsIDPK integer PRIMARY KEY, NewsClassIDFK int, Title nvarchar(100), Content nvarchar(4000), AddTime datetime);
-CREATE TABLE T_Weixin_PublishNums (WapNewsIDFK int, PublishNums int);
+CREATE TABLE T_Weixin_PublishNums (WapNewsIDFK int, PublishNums int, ShowType smallint);
 CREATE TABLE T_gameIntroduction (ID integer PRIMARY KEY, gameIdfk int, Title nvarchar(100), Introduction nvarchar(4000));
 CREATE TABLE Web_Members (ID integer PRIMARY KEY AUTOINCREMENT, UserID int, UserName nvarchar(50), allTax int, tmpTax int, allRebate int, totalUpScore bigint, totalDownScore bigint, totalWin bigint, belongsAgent int, OtherOperator nvarchar(50), RecommendUserId int, RecommendUserType int, RecommendUserName nvarchar(50));
 CREATE VIEW Web_view_Members AS SELECT m.*, p.F_ProxyLevel AS proxylevel FROM Web_Members m LEFT JOIN ProxyInfo p ON p.ProxyId = m.belongsAgent;

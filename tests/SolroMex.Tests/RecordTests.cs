@@ -41,13 +41,14 @@ namespace SolroMex.Tests
         {
             Sql("insert into T_NewsClass values (1, 'Notice'); insert into T_NewsClass values (2, 'Event');"
                 + "insert into O_NewsCotent values (1, 1, 'first', 'a', '2026-01-01'); insert into O_NewsCotent values (2, 2, 'second', 'b', '2026-01-02'); insert into O_NewsCotent values (3, 1, 'third', 'c', '2026-01-03');"
-                + "insert into T_gameIntroduction values (1, 101, 'Doudizhu', 'rules');");
+                + "insert into T_gameIntroduction values (1, 101, 'Doudizhu', 'rules'); insert into T_Weixin_PublishNums values (2, 5, 1);");
             OfficialWapBLL wap = new OfficialWapBLL();
             DataTable page1 = wap.GetNewsList(1, 2).Tables[0];
             DataTable page2 = wap.GetNewsList(2, 2).Tables[0];
             Assert.Equal(new[] { "third", "second" }, page1.Rows.Cast<DataRow>().Select(r => (string)r["Title"]));
             Assert.Equal(new[] { "first" }, page2.Rows.Cast<DataRow>().Select(r => (string)r["Title"]));
             Assert.Equal(new[] { "first" }, Column(wap.GetNewsList(2, 1, 1), "Title"));
+            Assert.Equal(new[] { "second" }, Column(wap.GetNewsList(1, 5, null, 1), "Title"));
 
             DataTable news = wap.GetNewsById(2).Tables[0];
             Assert.Equal("second", news.Rows[0]["Title"]);
