@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Text;
 using System.Security.Cryptography;
 using SolroMex.Common;
@@ -82,9 +83,8 @@ namespace SolroMex.BLL
         public string GetProxyAccount(int ProxyID)
         {
             var proxyInfo = dal.GetModel(ProxyID);
-            // Throws a NullReferenceException if no agent with that ID exists, because the model
-            // is not checked before use.
-            return proxyInfo.account;
+            // null when no agent with that ID exists.
+            return proxyInfo == null ? null : proxyInfo.account;
         }
         /// <summary>
         /// 得到一个对象实体，从缓存中。
@@ -420,10 +420,9 @@ namespace SolroMex.BLL
 
         /// <summary>
         /// Static and held in process memory, so entries are lost when the application restarts and
-        /// are not shared between servers; Dictionary is not thread-safe, and concurrent requests
-        /// write to it without a lock.
+        /// are not shared between servers; concurrent requests may read and write it at once.
         /// </summary>
-        static Dictionary<string, string> UserLoginSessionId = new Dictionary<string, string>();//用户登陆密钥 用作判断Session 合法性    
+        static ConcurrentDictionary<string, string> UserLoginSessionId = new ConcurrentDictionary<string, string>();//用户登陆密钥 用作判断Session 合法性    
 
         /// <summary>
         /// 判断用户 凭证是否合法 用作SESSION 校验

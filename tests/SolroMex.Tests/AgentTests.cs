@@ -175,6 +175,8 @@ namespace SolroMex.Tests
             Assert.False(agents.GetUserLoginKey("j21sub", "session-1"));
             Assert.True(agents.GetUserLoginKey("j21sub", "session-2"));
             Assert.False(agents.GetUserLoginKey("nobody", "session-2"));
+            System.Threading.Tasks.Parallel.For(0, 2000, i => agents.UserLoginCacheSession("j21c" + i, "s" + i));
+            Assert.True(Enumerable.Range(0, 2000).All(i => agents.GetUserLoginKey("j21c" + i, "s" + i)));
 
             Assert.True(agents.Delete(sub));
             Assert.False(agents.Delete(sub));
