@@ -100,12 +100,12 @@ namespace SolroMex.Common
                     // the loop counter and the clock.
                     rd = new Random(FirstRandom * i * (int)DateTime.Now.Ticks);
                 }
-                int Random = rd.Next(Strs.Length - 1);
+                int Random = rd.Next(Strs.Length);
                 // Redraw until the index differs from the previous pick, so two picks in a row
                 // never repeat; picks further apart can still be the same.
                 while (FirstRandom == Random)
                 {
-                    Random = rd.Next(Strs.Length - 1);
+                    Random = rd.Next(Strs.Length);
                 }
                 FirstRandom = Random;
                 // Picks are joined with no separator.

@@ -49,32 +49,37 @@ namespace SolroMex.Common
         /// <param name="Files">附件列表</param>
         public static void Send(string server, string sender, string recipient, string subject, string body, bool isBodyHtml, Encoding encoding, bool isAuthentication, params string[] files)
         {
-            SmtpClient smtp = new SmtpClient(server);
-            MailMessage mail = new MailMessage(sender, recipient);
-            mail.IsBodyHtml = isBodyHtml;
-            mail.SubjectEncoding = encoding;
-            mail.Attachments.Clear();
-
-            if (files != null && files.Length > 0)
+            // The client, the message and its attachments are disposed once sent, which closes the
+            // attachments' files (Mono's MailMessage.Dispose leaves the attachments open).
+            using (SmtpClient smtp = new SmtpClient(server))
+            using (MailMessage mail = new MailMessage(sender, recipient))
+            using (mail.Attachments)
             {
-                for (int i = 0; i < files.Length; i++)
+                mail.IsBodyHtml = isBodyHtml;
+                mail.SubjectEncoding = encoding;
+                mail.Attachments.Clear();
+
+                if (files != null && files.Length > 0)
                 {
-                    Attachment data = new Attachment(files[i]);
-                    mail.Attachments.Add(data);
+                    for (int i = 0; i < files.Length; i++)
+                    {
+                        Attachment data = new Attachment(files[i]);
+                        mail.Attachments.Add(data);
+                    }
                 }
-            }
-            if (isAuthentication)
-            {
-                // Credentials come from the XML settings file, not from the parameters, and each
-                // Create().SmtpSetting access reloads and parses the file, so this line reads it
-                // twice.
-                smtp.Credentials = new NetworkCredential(SmtpConfig.Create().SmtpSetting.User, SmtpConfig.Create().SmtpSetting.Password);
-            }
+                if (isAuthentication)
+                {
+                    // Credentials come from the XML settings file, not from the parameters, and each
+                    // Create().SmtpSetting access reloads and parses the file, so this line reads it
+                    // twice.
+                    smtp.Credentials = new NetworkCredential(SmtpConfig.Create().SmtpSetting.User, SmtpConfig.Create().SmtpSetting.Password);
+                }
 
-            mail.Subject = subject;
-            mail.Body = body;
-            mail.BodyEncoding = encoding;
-            smtp.Send(mail);
+                mail.Subject = subject;
+                mail.Body = body;
+                mail.BodyEncoding = encoding;
+                smtp.Send(mail);
+            }
         }
 
         /// <summary>
@@ -128,7 +133,9 @@ namespace SolroMex.Common
                 objMail.BodyEncoding = Encoding.UTF8;
                 objMail.IsBodyHtml = true;
                 smtpClient.Send(objMail);
+                objMail.Dispose();
             }
+            smtpClient.Dispose();
         }
     }
 }

@@ -11,6 +11,8 @@ namespace SolroMex.Common
 {
 	public class QRCodeHelper
 	{
+		static ILog log = LogManager.GetLogger("QRCodeHelper");
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string Create_CodeImages(string codeNumber, string savePath, int imgSize, string imgName)
 		{
@@ -20,16 +22,18 @@ namespace SolroMex.Common
 				// Old subfolders are cleared before the new image is written, so a failed encode
 				// still leaves them removed.
 				DeleteDir(savePath);//删除保存目录下所有的图片
-				Bitmap EwmImg = Create_ImgCode(codeNumber, imgSize);
-
-				//1*生成二维码图片保存
-				string imgUrl = SaveImg(savePath, EwmImg, imgName);
-				return imgUrl;
+				using (Bitmap EwmImg = Create_ImgCode(codeNumber, imgSize))
+				{
+					//1*生成二维码图片保存
+					string imgUrl = SaveImg(savePath, EwmImg, imgName);
+					return imgUrl;
+				}
 			}
 			catch (Exception e)
 			{
-				// Any failure, including from DeleteDir or the encoder, is reported to the caller
-				// only as an empty string.
+				// Any failure, including from DeleteDir or the encoder, is logged and reported to
+				// the caller as an empty string.
+				log.Error("", e);
 				return string.Empty;
 			}
 		}
@@ -42,20 +46,25 @@ namespace SolroMex.Common
 			{
 				//删除保存目录下所有的图片
 				DeleteDir(savePath);
-				Bitmap EwmImg = Create_ImgCode(codeNumber, imgSize);
-				Bitmap Qrbitmap;
-				Qrbitmap = (Bitmap)CombinImage((Image)EwmImg, destImg, destImgWidth, destImgHeight);//把二维码合并到背景图中
-				// The second icon is drawn at the same centre as the first, so it covers the first
-				// wherever they overlap.
-				Qrbitmap = (Bitmap)CombinImage((Image)Qrbitmap, destImg1, destImgWidth1, destImgHeight1);
-				//2*生成二维码图片保存
-				string imgUrl = SaveImg(savePath, Qrbitmap, imgName);
-				return imgUrl;
+				// CombinImage draws on the code image and returns it, so disposing it frees both.
+				using (Bitmap EwmImg = Create_ImgCode(codeNumber, imgSize))
+				{
+					Bitmap Qrbitmap;
+					Qrbitmap = (Bitmap)CombinImage((Image)EwmImg, destImg, destImgWidth, destImgHeight);//把二维码合并到背景图中
+					// The second icon is drawn at the same centre as the first, so it covers the first
+					// wherever they overlap.
+					Qrbitmap = (Bitmap)CombinImage((Image)Qrbitmap, destImg1, destImgWidth1, destImgHeight1);
+					//2*生成二维码图片保存
+					string imgUrl = SaveImg(savePath, Qrbitmap, imgName);
+					return imgUrl;
+				}
 
 			}
 			catch (Exception e)
 			{
-				// Errors from loading or resizing either icon also end here as an empty string.
+				// Errors from loading or resizing either icon are also logged and end here as an
+				// empty string.
+				log.Error("", e);
 				return string.Empty;
 			}
 		}
@@ -142,6 +151,11 @@ namespace SolroMex.Common
 			{
 				Directory.CreateDirectory(savaPath);
 			}
+			// The name is appended to the path, so the path ends with its separator.
+			if (savaPath[savaPath.Length - 1] != Path.DirectorySeparatorChar)
+			{
+				savaPath += Path.DirectorySeparatorChar;
+			}
 			if (string.IsNullOrWhiteSpace(imgName))
 			{
 				Random ro = new Random();
@@ -189,8 +203,13 @@ namespace SolroMex.Common
 			img = Image.FromFile(destImg);
 			if (img.Height != destImgHeight || img.Width != destImgWidth)
 			{
-				img = KiResizeImage(img, destImgWidth, destImgHeight, 0);
+				// The loaded icon is disposed once resized, which lets go of its file.
+				using (Image loaded = img)
+				{
+					img = KiResizeImage(loaded, destImgWidth, destImgHeight, 0);
+				}
 			}
+			using (img)
 			using (Graphics g = Graphics.FromImage(imgBack))
 			{
 				g.DrawImage(imgBack, 0, 0, imgBack.Width, imgBack.Height);
@@ -218,14 +237,23 @@ namespace SolroMex.Common
 		{
 			//=====================Start 二维码上放置一个小图标================
 			//要插入的图片
-			Image imgback = Image.FromFile(imgBackUrl);       //电子码图片背景
+			// A copy of the background is drawn on, so its file is let go at once.
+			Image imgback;
+			using (Image backFile = Image.FromFile(imgBackUrl))
+			{
+				imgback = new Bitmap(backFile);       //电子码图片背景
+			}
 
 			Image iconImg = Image.FromFile(destImg);
 			//插入的图片是否符合尺寸要求
 			if (iconImg.Height != destImgHeight || iconImg.Width != destImgWidth)
 			{
-				iconImg = KiResizeImage(iconImg, destImgWidth, destImgHeight, 0);
+				using (Image loaded = iconImg)
+				{
+					iconImg = KiResizeImage(loaded, destImgWidth, destImgHeight, 0);
+				}
 			}
+			using (iconImg)
 			using (Graphics gg = Graphics.FromImage(imgback))
 			{
 				gg.DrawImage(imgback, 0, 0, imgback.Width, imgback.Height);

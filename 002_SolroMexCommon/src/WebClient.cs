@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Cache;
 using System.Net.Security;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
@@ -42,7 +43,7 @@ namespace SolroMex.Common
 
 		/// <summary>
 		/// Runs once per AppDomain, before first use, so cookies from the file are loaded before
-		/// any request is made.
+		/// any request is made; a file that cannot be read leaves no cookies.
 		/// </summary>
 		static WebClient()
 		{
@@ -257,28 +258,34 @@ namespace SolroMex.Common
 
 			byte[] buff = new byte[bufferSize];
 
-			while ((bytesRead = respStream.Read(buff, 0, buff.Length)) > 0)
+			// The response is closed even when a read or a progress handler fails.
+			try
 			{
-				memStream.Write(buff, 0, bytesRead);
-
-				//调用进度
-				if (downloadHandler != null)
+				while ((bytesRead = respStream.Read(buff, 0, buff.Length)) > 0)
 				{
-					// Progress counts bytes as received, before any decompression, so it matches
-					// Content-Length.
-					args.BytesReceived = args.BytesReceived + bytesRead;
+					memStream.Write(buff, 0, bytesRead);
 
-					// A new array is made for each chunk, so a handler may keep it after the event
-					// returns.
-					args.ReceivedData = new byte[bytesRead];
+					//调用进度
+					if (downloadHandler != null)
+					{
+						// Progress counts bytes as received, before any decompression, so it matches
+						// Content-Length.
+						args.BytesReceived = args.BytesReceived + bytesRead;
 
-					Array.Copy(buff, args.ReceivedData, bytesRead);
+						// A new array is made for each chunk, so a handler may keep it after the event
+						// returns.
+						args.ReceivedData = new byte[bytesRead];
 
-					this.downloadHandler(this, args);
+						Array.Copy(buff, args.ReceivedData, bytesRead);
+
+						this.downloadHandler(this, args);
+					}
 				}
 			}
-
-			respStream.Close();
+			finally
+			{
+				respStream.Close();
+			}
 
 			// Only gzip and deflate are unpacked; any other encoding is returned as the raw bytes
 			// received.
@@ -471,11 +478,15 @@ namespace SolroMex.Common
 				fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read);
 
 				BinaryFormatter bf = new BinaryFormatter();
-
+				bf.Binder = new CookieBinder();
 
 				// Replaces the empty container with the one stored by SaveCookies.
 				WebClient.cookieContainer = (CookieContainer)bf.Deserialize(fs);
 
+			}
+			catch (Exception)
+			{
+				// A truncated, broken or foreign file keeps the empty container.
 			}
 			finally
 			{
@@ -483,6 +494,26 @@ namespace SolroMex.Common
 					fs.Close();
 			}
 
+		}
+
+		/// <summary>
+		/// Lets the cookie file name only the types that a saved CookieContainer is made of.
+		/// </summary>
+		private sealed class CookieBinder : SerializationBinder
+		{
+			private static readonly string[] allowed = { "System.Net.CookieContainer", "System.Net.PathList", "System.Net.PathList+PathListComparer",
+				"System.Net.CookieCollection", "System.Net.Cookie", "System.Net.CookieVariant", "System.Uri", "System.Object", "System.Collections.Hashtable",
+				"System.Collections.SortedList", "System.Collections.SortedList+SyncSortedList", "System.Collections.SortedList+ValueList",
+				"System.Collections.Comparer", "System.Collections.ArrayList", "System.Globalization.CompareInfo" };
+
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				if (Array.IndexOf(allowed, typeName) < 0)
+				{
+					throw new SerializationException(typeName + " is not part of a cookie container.");
+				}
+				return Type.GetType(typeName + ", " + assemblyName, true);
+			}
 		}
 
 		public event EventHandler<UploadEventArgs> UploadProgressChanged

@@ -24,6 +24,9 @@ namespace SolroMex.Tests
             seen.Add(Show(cache["agent"]));
             cache.Add("short", 1, 5);
             seen.Add(Show(cache["short"]));
+            cache.Add("noTimeout", 2, null);
+            cache.Add(new Dictionary<string, object> { { "zeroTimeout", 3 } }, 0);
+            seen.Add(Show(cache["noTimeout"]) + Show(cache["zeroTimeout"]));
             cache.Delete();
             seen.Add(Show(cache["user"]));
             return seen.ToArray();
@@ -71,7 +74,7 @@ namespace SolroMex.Tests
         {
             HostRunner host = AspNetHost.Runner;
             host.BeginRequest(null);
-            Assert.Equal(new[] { "bob", "4", "7", "null", "1", "null" }, (string[])host.Run(SessionJob));
+            Assert.Equal(new[] { "bob", "4", "7", "null", "1", "23", "null" }, (string[])host.Run(SessionJob));
             Assert.Equal(5, host.SessionTimeout());
 
             // Each change is one request; the browser sends the cookie of each response with the next.

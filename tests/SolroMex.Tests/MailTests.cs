@@ -18,6 +18,10 @@ namespace SolroMex.Tests
             File.WriteAllText(attachment, "numbers");
             SmtpSetting setting = SmtpConfig.Create().SmtpSetting;
             MailSender.Send(setting.Server, "a@solromex.local", "first@solromex.local", "one", "<b>first</b>", true, Encoding.UTF8, false, attachment);
+            // The attachment's file is let go once the mail is sent.
+            using (new FileStream(attachment, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+            }
             MailSender.Send("second@solromex.local", "two", "second body");
             MailSender.Send("third@solromex.local", "ops@solromex.local", "three", "third body");
             new MailSender().Send("four", "fourth body");

@@ -73,6 +73,11 @@ namespace SolroMex.Tests
                 Assert.False(Is(Color.Red, ((Bitmap)onBack).GetPixel(onBack.Width / 2, onBack.Height / 2 + 3)));
             }
             Assert.Equal("", QRCodeHelper.Create_CodeImages("1001", folder, 6, Path.Combine(icons, "missing.png"), 30, 20, blue, 6, 6, "x.png"));
+
+            // A save path without its trailing separator still gets the image inside it.
+            string bare = folder.TrimEnd(Path.DirectorySeparatorChar);
+            Assert.True(File.Exists(Path.Combine(bare, QRCodeHelper.Create_CodeImages("1002", bare, 4, null))));
+            Assert.True(File.Exists(Path.Combine(bare, QRCodeHelper.Create_CodeImages("1002", bare, 4, "given.png"))));
         }
     }
 }

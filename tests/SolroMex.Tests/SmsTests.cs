@@ -23,10 +23,13 @@ namespace SolroMex.Tests
 
                 RetEntity badNumber = SMSApiManager.SendSingleMsg("shop", PasswordMd5, "12345", "hi", 1);
                 Assert.Equal("102", badNumber.Status);
+                Assert.False(badNumber.IsSuccess);
                 Assert.Equal("手机号码不正确。", badNumber.Message);
                 Assert.Equal("验证失败。", SMSApiManager.SendSingleMsg("shop", "wrong", "13800000001", "hi", 1).Message);
                 Assert.Equal("内容过多。", SMSApiManager.SendSingleMsg("shop", PasswordMd5, "13800000001", new string('x', 501), 1).Message);
-                Assert.Equal("余额不足。", SMSApiManager.SendMassMsg("shop", PasswordMd5, "13800000001,13900000002", "again", 1).Message);
+                RetEntity noBalance = SMSApiManager.SendMassMsg("shop", PasswordMd5, "13800000001,13900000002", "again", 1);
+                Assert.Equal("余额不足。", noBalance.Message);
+                Assert.False(noBalance.IsSuccess);
                 Assert.Equal("1", SMSApiManager.QueryBalance("shop", PasswordMd5).Status);
             }
             RetEntity down = SMSApiManager.SendSingleMsg("shop", PasswordMd5, "13800000001", "hi", 1);

@@ -86,6 +86,32 @@ namespace SolroMex.Tests
             }
         }
 
+        /// <summary>
+        /// The cookie header for 127.0.0.1 of a WebClient that loads its cookies, in a new domain, from the cookie file given.
+        /// </summary>
+        private static string CookiesLoadedFrom(byte[] file)
+        {
+            // Under Mono the cookie folder is "", so the file lies in the working folder.
+            string path = Environment.GetFolderPath(Environment.SpecialFolder.Cookies) + "\\sinaweibo.sg";
+            File.WriteAllBytes(path, file);
+            AppDomain domain = AppDomain.CreateDomain("cookies", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(ReadCookies);
+                return (string)domain.GetData("cookies");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(path);
+            }
+        }
+
+        private static void ReadCookies()
+        {
+            AppDomain.CurrentDomain.SetData("cookies", new Common.WebClient().CookieContainer.GetCookieHeader(new Uri("http://127.0.0.1/")));
+        }
+
         // J38
         [Fact]
         public void GetPostDownloadAndCookies()
@@ -127,6 +153,14 @@ namespace SolroMex.Tests
                 Assert.Equal("cookie: sid=abc123; agent: back-office", client.GetHtml(server.Url + "whoami"));
                 Assert.Equal("cookie: sid=abc123; agent: ", client.GetHtml(server.Url + "whoami"));
             }
+
+            // A saved cookie file is read back; a broken one leaves the client without cookies.
+            CookieContainer saved = new CookieContainer();
+            saved.Add(new Cookie("sid", "kept", "/", "127.0.0.1"));
+            MemoryStream stream = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, saved);
+            Assert.Equal("sid=kept", CookiesLoadedFrom(stream.ToArray()));
+            Assert.Equal("", CookiesLoadedFrom(new byte[] { 0, 1, 0, 0 }));
         }
     }
 }

@@ -178,6 +178,9 @@ namespace SolroMex.Common.Cache
             foreach (KeyValuePair<string, object> pair in dic)
             {
                 cookie.Values[pair.Key] = HttpUtility.UrlEncode(pair.Value.ToString());
+                //没有过期时间的键按默认时间过期
+                if (string.IsNullOrEmpty(cookie.Values[pair.Key + ExpireTimeStr]))
+                    cookie.Values[pair.Key + ExpireTimeStr] = HttpUtility.UrlEncode(CookiesExpire.ToString("yyyy-MM-dd HH:mm:ss"));
             }
             cookie.Values[ValidateName] = GetCheckCode(cookie);
             HttpContext.Current.Response.Cookies.Add(cookie);
@@ -196,6 +199,9 @@ namespace SolroMex.Common.Cache
             }
             cookie.Expires = DateTime.Now.AddYears(50);
             cookie.Values[key] = HttpUtility.UrlEncode(value.ToString());
+            //没有过期时间的键按默认时间过期
+            if (string.IsNullOrEmpty(cookie.Values[key + ExpireTimeStr]))
+                cookie.Values[key + ExpireTimeStr] = HttpUtility.UrlEncode(CookiesExpire.ToString("yyyy-MM-dd HH:mm:ss"));
             cookie.Values[ValidateName] = GetCheckCode(cookie);
             HttpContext.Current.Response.Cookies.Add(cookie);
         }

@@ -25,10 +25,10 @@ namespace SolroMex.Common.Cache
             if (timeout != null && timeout > 0)
             {
                 HttpContext.Current.Session.Timeout = timeout.Value;
-                foreach (var o in dic)
-                {
-                    HttpContext.Current.Session[o.Key] = o.Value;
-                }
+            }
+            foreach (var o in dic)
+            {
+                HttpContext.Current.Session[o.Key] = o.Value;
             }
         }
 
@@ -73,8 +73,8 @@ namespace SolroMex.Common.Cache
             if (timeout != null && timeout > 0)
             {
                 HttpContext.Current.Session.Timeout = timeout.Value;
-                HttpContext.Current.Session[key] = value;
             }
+            HttpContext.Current.Session[key] = value;
         }
 
         public void Update(string key, object value)

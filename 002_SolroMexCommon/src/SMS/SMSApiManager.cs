@@ -25,8 +25,7 @@ namespace SolroMex.Common.SMS
             RetEntity result = new RetEntity();
             string value=string.Empty;
             RetEntity retEntity = new RetEntity(); 
-            // IsSuccess starts true and only the catch block sets it false, so a gateway rejection
-            // code still comes back with IsSuccess true; callers must check Status or Message.
+            // IsSuccess stays true only when the gateway answers 100 (sent).
             retEntity.IsSuccess = true;
             result = retEntity;
             try
@@ -110,6 +109,7 @@ namespace SolroMex.Common.SMS
                 {
                     result.Message = "系统异常无法连通短信商后台。";
                 }
+                result.IsSuccess = result.Status == "100";
 
             }
             catch (Exception ex)
@@ -186,6 +186,7 @@ namespace SolroMex.Common.SMS
                         result.Message = "系统异常无法连通短信商后台。";
                         break;
                 }
+                result.IsSuccess = result.Status == "100";
             }
             catch (Exception ex)
             {
