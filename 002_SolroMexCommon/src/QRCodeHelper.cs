@@ -25,8 +25,7 @@ namespace SolroMex.Common
 				using (Bitmap EwmImg = Create_ImgCode(codeNumber, imgSize))
 				{
 					//1*生成二维码图片保存
-					string imgUrl = SaveImg(savePath, EwmImg, imgName);
-					return imgUrl;
+					return SaveImg(savePath, EwmImg, imgName);
 				}
 			}
 			catch (Exception e)
@@ -50,13 +49,12 @@ namespace SolroMex.Common
 				using (Bitmap EwmImg = Create_ImgCode(codeNumber, imgSize))
 				{
 					Bitmap Qrbitmap;
-					Qrbitmap = (Bitmap)CombinImage((Image)EwmImg, destImg, destImgWidth, destImgHeight);//把二维码合并到背景图中
+					Qrbitmap = (Bitmap)CombinImage(EwmImg, destImg, destImgWidth, destImgHeight);//把二维码合并到背景图中
 					// The second icon is drawn at the same centre as the first, so it covers the first
 					// wherever they overlap.
-					Qrbitmap = (Bitmap)CombinImage((Image)Qrbitmap, destImg1, destImgWidth1, destImgHeight1);
+					Qrbitmap = (Bitmap)CombinImage(Qrbitmap, destImg1, destImgWidth1, destImgHeight1);
 					//2*生成二维码图片保存
-					string imgUrl = SaveImg(savePath, Qrbitmap, imgName);
-					return imgUrl;
+					return SaveImg(savePath, Qrbitmap, imgName);
 				}
 
 			}
@@ -133,8 +131,7 @@ namespace SolroMex.Common
 			#endregion
 
 			//生成二维码图片
-			Bitmap Qrimg = qRCodeEncoder.Encode(codeNumber);
-			return Qrimg;
+			return qRCodeEncoder.Encode(codeNumber);
 		}
 
 		/// <summary>
@@ -145,16 +142,16 @@ namespace SolroMex.Common
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string SaveImg(string strPath, Bitmap img, string imgName)
 		{
-			var savaPath = strPath;
+			var savePath = strPath;
 			//目录不存在则创建
-			if (!Directory.Exists(savaPath))
+			if (!Directory.Exists(savePath))
 			{
-				Directory.CreateDirectory(savaPath);
+				Directory.CreateDirectory(savePath);
 			}
 			// The name is appended to the path, so the path ends with its separator.
-			if (savaPath[savaPath.Length - 1] != Path.DirectorySeparatorChar)
+			if (savePath[savePath.Length - 1] != Path.DirectorySeparatorChar)
 			{
-				savaPath += Path.DirectorySeparatorChar;
+				savePath += Path.DirectorySeparatorChar;
 			}
 			if (string.IsNullOrWhiteSpace(imgName))
 			{
@@ -177,13 +174,13 @@ namespace SolroMex.Common
 
 				// A folder named with today's date is created under the save path, and DeleteDir
 				// keeps folders carrying today's date.
-				if (!Directory.Exists(savaPath + DateTime.Now.ToString("yyyy-MM-dd")))
+				if (!Directory.Exists(savePath + DateTime.Now.ToString("yyyy-MM-dd")))
 				{
-					Directory.CreateDirectory(savaPath + DateTime.Now.ToString("yyyy-MM-dd"));
+					Directory.CreateDirectory(savePath + DateTime.Now.ToString("yyyy-MM-dd"));
 				}
 			}
 			//保存文件
-			img.Save(savaPath + imgName, ImageFormat.Png);
+			img.Save(savePath + imgName, ImageFormat.Png);
 			//返回文件名
 			return imgName;
 		}
