@@ -61,10 +61,10 @@ namespace SolroMex.Common
         /// Copies any range of the raw store, not just written data, so bytes past Length may be
         /// stale.
         /// </summary>
-        public byte[] ToByteArray(int start, int dateSize)
+        public byte[] ToByteArray(int start, int dataSize)
         {
-            this.outputArray = new byte[dateSize];
-            Array.Copy(this.buffer, start, this.outputArray, 0, dateSize);
+            this.outputArray = new byte[dataSize];
+            Array.Copy(this.buffer, start, this.outputArray, 0, dataSize);
             return this.outputArray;
         }
 
@@ -108,7 +108,7 @@ namespace SolroMex.Common
         public void PushUInt16(ushort Num)
         {
             this.buffer[this.Length++] = (byte)((Num & 65280) >> 8 & 255);
-            this.buffer[this.Length++] = (byte)((Num & 255) & 255);
+            this.buffer[this.Length++] = (byte)(Num & 255);
         }
 
         public void PushInt(uint Num)
@@ -116,7 +116,7 @@ namespace SolroMex.Common
             this.buffer[this.Length++] = (byte)((Num & 4278190080u) >> 24 & 255u);
             this.buffer[this.Length++] = (byte)((Num & 16711680u) >> 16 & 255u);
             this.buffer[this.Length++] = (byte)((Num & 65280u) >> 8 & 255u);
-            this.buffer[this.Length++] = (byte)((Num & 255u) & 255u);
+            this.buffer[this.Length++] = (byte)(Num & 255u);
         }
 
         /// <summary>
@@ -128,13 +128,12 @@ namespace SolroMex.Common
             this.buffer[this.Length++] = (byte)((Num & 4278190080L) >> 24 & 255L);
             this.buffer[this.Length++] = (byte)((Num & 16711680L) >> 16 & 255L);
             this.buffer[this.Length++] = (byte)((Num & 65280L) >> 8 & 255L);
-            this.buffer[this.Length++] = (byte)((Num & 255L & 255L));
+            this.buffer[this.Length++] = (byte)(Num & 255L);
         }
 
         public byte PopByte()
         {
-            byte result = this.buffer[this.Position++];
-            return result;
+            return this.buffer[this.Position++];
         }
 
         public ushort PopUInt16()
@@ -152,13 +151,13 @@ namespace SolroMex.Common
                     {
                         // Big-endian: bytes 0x12, 0x34 read as 0x1234; the little-endian branch
                         // gives 0x3412.
-                        ushort result = (ushort)((int)this.buffer[this.Position] << 8 | (int)this.buffer[this.Position + 1]);
+                        ushort result = (ushort)(this.buffer[this.Position] << 8 | this.buffer[this.Position + 1]);
                         this.Position += 2;
                         return result;
                     }
                 case ByteOrder.ByteOrder_LITTLE_ENDIAN:
                     {
-                        ushort result = (ushort)((int)this.buffer[this.Position + 1] << 8 | (int)this.buffer[this.Position]);
+                        ushort result = (ushort)(this.buffer[this.Position + 1] << 8 | this.buffer[this.Position]);
                         this.Position += 2;
                         return result;
                     }
@@ -207,13 +206,13 @@ namespace SolroMex.Common
                     {
                         uint result = (uint)this.buffer[this.Position] << 24 | (uint)this.buffer[this.Position + 1] << 16 | (uint)this.buffer[this.Position + 2] << 8 | (uint)this.buffer[this.Position + 3];
                         this.Position += 4;
-                        return (long)((ulong)result);
+                        return result;
                     }
                 case ByteOrder.ByteOrder_LITTLE_ENDIAN:
                     {
                         uint result = (uint)this.buffer[this.Position + 3] << 24 | (uint)this.buffer[this.Position + 2] << 16 | (uint)this.buffer[this.Position + 1] << 8 | (uint)this.buffer[this.Position];
                         this.Position += 4;
-                        return (long)((ulong)result);
+                        return result;
                     }
             }
             return 0L;
@@ -227,10 +226,10 @@ namespace SolroMex.Common
             {
                 return new byte[0];
             }
-            byte[] array = new byte[Length];
-            Array.Copy(this.buffer, this.Position, array, 0, Length);
+            byte[] bytes = new byte[Length];
+            Array.Copy(this.buffer, this.Position, bytes, 0, Length);
             this.Position += Length;
-            return array;
+            return bytes;
         }
 
         /// <summary>
@@ -238,13 +237,13 @@ namespace SolroMex.Common
         /// </summary>
         public byte[] PopByteArray()
         {
-            int num = this.Length - this.Position;
-            if (num > 0)
+            int remaining = this.Length - this.Position;
+            if (remaining > 0)
             {
-                byte[] array = new byte[num];
-                Array.Copy(this.buffer, this.Position, array, 0, num);
-                this.Position += num;
-                return array;
+                byte[] bytes = new byte[remaining];
+                Array.Copy(this.buffer, this.Position, bytes, 0, remaining);
+                this.Position += remaining;
+                return bytes;
             }
             return new byte[0];
         }
@@ -254,9 +253,7 @@ namespace SolroMex.Common
         /// </summary>
         public byte Get(long index)
         {
-            byte result;
-            result = this.buffer[index];
-            return result;
+            return this.buffer[index];
         }
 
         /// <summary>
@@ -286,10 +283,10 @@ namespace SolroMex.Common
             {
                 case ByteOrder.ByteOrder_BIG_ENDIAN:
                     this.buffer[this.Position++] = (byte)((Num & 65280) >> 8 & 255);
-                    this.buffer[this.Position++] = (byte)((Num & 255) & 255);
+                    this.buffer[this.Position++] = (byte)(Num & 255);
                     break;
                 case ByteOrder.ByteOrder_LITTLE_ENDIAN:
-                    this.buffer[this.Position++] = (byte)((Num & 255) & 255);
+                    this.buffer[this.Position++] = (byte)(Num & 255);
                     this.buffer[this.Position++] = (byte)((Num & 65280) >> 8 & 255);
                     break;
             }
@@ -310,12 +307,12 @@ namespace SolroMex.Common
                         this.buffer[this.Position++] = (byte)((Num & 4278190080u) >> 24 & 255u);
                         this.buffer[this.Position++] = (byte)((Num & 16711680u) >> 16 & 255u);
                         this.buffer[this.Position++] = (byte)((Num & 65280u) >> 8 & 255u);
-                        this.buffer[this.Position++] = (byte)((Num & 255u) & 255u);
+                        this.buffer[this.Position++] = (byte)(Num & 255u);
                         break;
                     }
                 case ByteOrder.ByteOrder_LITTLE_ENDIAN:
                     {
-                        this.buffer[this.Position++] = (byte)((Num & 255u) & 255u);
+                        this.buffer[this.Position++] = (byte)(Num & 255u);
                         this.buffer[this.Position++] = (byte)((Num & 65280u) >> 8 & 255u);
                         this.buffer[this.Position++] = (byte)((Num & 16711680u) >> 16 & 255u);
                         this.buffer[this.Position++] = (byte)((Num & 4278190080u) >> 24 & 255u);
@@ -336,7 +333,7 @@ namespace SolroMex.Common
             switch (this.Order)
             {
                 case ByteOrder.ByteOrder_LITTLE_ENDIAN:
-                    this.buffer[this.Position++] = (byte)((Num & 255L) & 255L);
+                    this.buffer[this.Position++] = (byte)(Num & 255L);
                     this.buffer[this.Position++] = (byte)((Num & 65280L) >> 8 & 255L);
                     this.buffer[this.Position++] = (byte)((Num & 16711680L) >> 16 & 255L);
                     this.buffer[this.Position++] = (byte)((Num & 4278190080L) >> 24 & 255L);
@@ -345,7 +342,7 @@ namespace SolroMex.Common
                     this.buffer[this.Position++] = (byte)((Num & 4278190080L) >> 24 & 255L);
                     this.buffer[this.Position++] = (byte)((Num & 16711680L) >> 16 & 255L);
                     this.buffer[this.Position++] = (byte)((Num & 65280L) >> 8 & 255L);
-                    this.buffer[this.Position++] = (byte)((Num & 255L & 255L));
+                    this.buffer[this.Position++] = (byte)(Num & 255L);
                     break;
             }
             if (this.Position > this.Length)
