@@ -89,27 +89,27 @@ namespace SolroMex.Common
             string[] Strs = Str.Split(',');
             string result = "";
             // -1 means no pick yet; a drawn index is never negative.
-            int FirstRandom = -1;
+            int lastPick = -1;
             Random rd;
             rd = new Random();
             for (int i = 0; i < Num; i++)
             {
-                if (FirstRandom != -1)
+                if (lastPick != -1)
                 {
                     // From the second pick on, the generator is reseeded from the previous index,
                     // the loop counter and the clock.
-                    rd = new Random(FirstRandom * i * (int)DateTime.Now.Ticks);
+                    rd = new Random(lastPick * i * (int)DateTime.Now.Ticks);
                 }
-                int Random = rd.Next(Strs.Length);
+                int pick = rd.Next(Strs.Length);
                 // Redraw until the index differs from the previous pick, so two picks in a row
                 // never repeat; picks further apart can still be the same.
-                while (FirstRandom == Random)
+                while (lastPick == pick)
                 {
-                    Random = rd.Next(Strs.Length);
+                    pick = rd.Next(Strs.Length);
                 }
-                FirstRandom = Random;
+                lastPick = pick;
                 // Picks are joined with no separator.
-                result += Strs[Random];
+                result += Strs[pick];
             }
             return result;
         }

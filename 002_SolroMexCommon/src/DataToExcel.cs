@@ -174,11 +174,10 @@ namespace SolroMex.Common
 
         public void KillExcelProcess()
         {
-            System.Diagnostics.Process[] processesByName = System.Diagnostics.Process.GetProcessesByName("EXCEL");
-            System.Diagnostics.Process[] array = processesByName;
-            for (int i = 0; i < array.Length; i++)
+            System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcessesByName("EXCEL");
+            for (int i = 0; i < processes.Length; i++)
             {
-                System.Diagnostics.Process process = array[i];
+                System.Diagnostics.Process process = processes[i];
                 System.DateTime startTime = process.StartTime;
                 // Only processes started strictly between the last OutputExcel start and end are
                 // stopped; before any export both times are default values and nothing matches.
@@ -191,20 +190,20 @@ namespace SolroMex.Common
 
         private void DeleteOldFiles(string path)
         {
-            string[] array = System.IO.Directory.GetFiles(path, "*.xls");
+            string[] files = System.IO.Directory.GetFiles(path, "*.xls");
             // Nothing is deleted until the folder holds more than ten exports; then the ten oldest
             // are deleted.
-            if (array.Length <= 10)
+            if (files.Length <= 10)
             {
                 return;
             }
-            System.Array.Sort(array, (a, b) => System.IO.File.GetLastWriteTime(a).CompareTo(System.IO.File.GetLastWriteTime(b)));
+            System.Array.Sort(files, (a, b) => System.IO.File.GetLastWriteTime(a).CompareTo(System.IO.File.GetLastWriteTime(b)));
             for (int i = 0; i < 10; i++)
             {
                 // A file that cannot be deleted is skipped so the export still proceeds.
                 try
                 {
-                    System.IO.File.Delete(array[i]);
+                    System.IO.File.Delete(files[i]);
                 }
                 catch
                 {

@@ -192,9 +192,7 @@ namespace SolroMex.Common
 
 		public string Post(string url, byte[] postData)
 		{
-			HttpWebRequest webRequest = null;
-
-			webRequest = GetHttpWebRequest(url, HttpMethod.POST);
+			HttpWebRequest webRequest = GetHttpWebRequest(url, HttpMethod.POST);
 
 			webRequest.ContentType = "application/x-www-form-urlencoded";
 
@@ -213,20 +211,20 @@ namespace SolroMex.Common
 		/// 请求并获取返回的html。表单提交，可以是文件上传等等
 		/// </summary>
 		/// <param name="url">网页的url</param>
-		/// <param name="mulitpartForm">表单实体类</param>
+		/// <param name="multipartForm">表单实体类</param>
 		/// <returns>返回的html</returns>
-		public string Post(string url, MultipartForm mulitpartForm)
+		public string Post(string url, MultipartForm multipartForm)
 		{
 			HttpWebRequest webRequest = GetHttpWebRequest(url, HttpMethod.POST);
 
-			webRequest.ContentType = mulitpartForm.ContentType;
+			webRequest.ContentType = multipartForm.ContentType;
 
 			// FormData is read here and again when writing; both reads must give the same bytes.
-			webRequest.ContentLength = mulitpartForm.FormData.Length;
+			webRequest.ContentLength = multipartForm.FormData.Length;
 
 			webRequest.KeepAlive = true;
 
-			WriteStream(webRequest, mulitpartForm.FormData);
+			WriteStream(webRequest, multipartForm.FormData);
 
 			respHtml = encoding.GetString(GetStreamByte(webRequest));
 			return respHtml;
@@ -241,7 +239,7 @@ namespace SolroMex.Common
 		{
 			HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
 
-			Stream respStream = webResponse.GetResponseStream(); ;
+			Stream respStream = webResponse.GetResponseStream();
 
 			responseHeaders = webResponse.Headers;
 
@@ -394,10 +392,8 @@ namespace SolroMex.Common
 				ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(CheckValidationResult);
 			}
 
-			HttpRequestCachePolicy rhttpRequestCachePolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.Revalidate);
-
 			// The default cache policy applies to the whole process, not just this request.
-			HttpWebRequest.DefaultCachePolicy = rhttpRequestCachePolicy;
+			HttpWebRequest.DefaultCachePolicy = new HttpRequestCachePolicy(HttpRequestCacheLevel.Revalidate);
 			webRequest = (HttpWebRequest)WebRequest.Create(uri);
 			// Redirects are not followed, so a 3xx reply comes back to the caller as is.
 			webRequest.AllowAutoRedirect = false;

@@ -73,7 +73,7 @@ namespace SolroMex.Common.DEncrypt
             ushort[] EncryptIntArray;
             Random rdm = new Random();
             
-            EncryptIntArray = new ushort[(int)IntLen];
+            EncryptIntArray = new ushort[IntLen];
             EncryptIntArray[0] = (ushort)sourceData.Length;
 
 	        for (int j=1; j<EncryptIntArray.Length; j++)

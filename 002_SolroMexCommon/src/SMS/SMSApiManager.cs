@@ -23,25 +23,21 @@ namespace SolroMex.Common.SMS
         public static RetEntity SendSingleMsg(string account, string password, string mobile, string content, int userId)
         {
             RetEntity result = new RetEntity();
-            string value=string.Empty;
-            RetEntity retEntity = new RetEntity(); 
             // IsSuccess stays true only when the gateway answers 100 (sent).
-            retEntity.IsSuccess = true;
-            result = retEntity;
+            result.IsSuccess = true;
             try
             {
-                Dictionary<string, string> myDictionary = new Dictionary<string, string>();
-                myDictionary.Add( "username", account);
+                Dictionary<string, string> parameters = new Dictionary<string, string>();
+                parameters.Add("username", account);
                 // The password is sent under the key password_md5 exactly as passed in, so callers
                 // must supply the value the gateway expects for that field.
-                myDictionary.Add("password_md5", password);
-                myDictionary.Add("mobile", mobile);
-                myDictionary.Add("content", content);
-                SMSApiBase sMSApiBase = new SMSApiBase(SMSApiType.SendSingleMsg, myDictionary, RequestMethodType.POST);
-                value = sMSApiBase.Result;
+                parameters.Add("password_md5", password);
+                parameters.Add("mobile", mobile);
+                parameters.Add("content", content);
+                SMSApiBase smsApi = new SMSApiBase(SMSApiType.SendSingleMsg, parameters, RequestMethodType.POST);
                 // Status keeps the raw reply string from the gateway; "100" is the only code that
                 // leaves Message unset.
-                result.Status = value;
+                result.Status = smsApi.Result;
                 // A null reply means no usable answer from the gateway and gets the same
                 // connection-failure message as an unknown code.
                 if (result.Status != null)
@@ -128,21 +124,17 @@ namespace SolroMex.Common.SMS
         public static RetEntity SendMassMsg(string account, string password, string mobile, string content, int userId)
         {
             RetEntity result = new RetEntity();
-            RetEntity retEntity = new RetEntity();
-           
-            retEntity.IsSuccess = true;
-            result = retEntity;
+            result.IsSuccess = true;
             try
             {
-                Dictionary<string, string> myDictionary = new Dictionary<string, string>();
-                myDictionary.Add("username", account);
-                myDictionary.Add("password_md5", password);
-                myDictionary.Add("mobile", mobile);
-                myDictionary.Add("content", content);
-                SMSApiBase sMSApiBase = new SMSApiBase(SMSApiType.SendMassMsg, myDictionary, RequestMethodType.POST);
+                Dictionary<string, string> parameters = new Dictionary<string, string>();
+                parameters.Add("username", account);
+                parameters.Add("password_md5", password);
+                parameters.Add("mobile", mobile);
+                parameters.Add("content", content);
+                SMSApiBase smsApi = new SMSApiBase(SMSApiType.SendMassMsg, parameters, RequestMethodType.POST);
 
-                string value = sMSApiBase.Result;
-                result.Status = value;
+                result.Status = smsApi.Result;
 
                 // Unlike the single send, this switch has no null check; a null Status matches no
                 // case and falls to default with the same message.
@@ -204,18 +196,14 @@ namespace SolroMex.Common.SMS
         public static RetEntity QueryBalance(string account, string password)
         {
             RetEntity result = new RetEntity();
-            RetEntity retEntity = new RetEntity();
-
-            retEntity.IsSuccess = true;
-            result = retEntity;
+            result.IsSuccess = true;
             try
             {
-                Dictionary<string, string> myDictionary = new Dictionary<string, string>();
-                myDictionary.Add("username", account);
-                myDictionary.Add("password_md5", password);
-                SMSApiBase sMSApiBase = new SMSApiBase(SMSApiType.QueryBalance, myDictionary, RequestMethodType.GET);
-                string value = sMSApiBase.Result;
-                result.Status = value;
+                Dictionary<string, string> parameters = new Dictionary<string, string>();
+                parameters.Add("username", account);
+                parameters.Add("password_md5", password);
+                SMSApiBase smsApi = new SMSApiBase(SMSApiType.QueryBalance, parameters, RequestMethodType.GET);
+                result.Status = smsApi.Result;
             }
             catch (Exception ex)
             {
