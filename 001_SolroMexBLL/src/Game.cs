@@ -80,13 +80,11 @@ namespace SolroMex.BLL
         {
             // Always reads straight from the database, bypassing the cache used by
             // GetModelByCache.
-            string statusName = ExchangeKey.CurrencyExchangeRate;
-            SolroMex.Model.SystemStatusInfo result = _dalSys.GetModel(statusName);
-            return result;
+            return _dalSys.GetModel(ExchangeKey.CurrencyExchangeRate);
         }
         #endregion  BasicMethod
 
-        #region PetaPoco
+        #region 配置
 
         //缓存时间
         private int StatusCacheTimeOut = int.Parse(ConfigHelper.GetConfigString(CacheKey.TimeSystem));

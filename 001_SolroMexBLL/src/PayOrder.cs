@@ -40,7 +40,7 @@ namespace SolroMex.BLL
 
         public int StatisticUserPayOrders(int userid, DateTime? orderTime, int orderType = 200, int orderStatus = 99)
         {
-            int num = 0;
+            int count = 0;
             // Passing doCount as 1 with start and end indexes of 0 asks for a count instead of a
             // page, so the first cell of the first table holds the total.
             DataSet statistics = dal.GetUserPayOrders(userid, orderTime, 0, 0, 1, orderType, orderStatus);
@@ -48,9 +48,9 @@ namespace SolroMex.BLL
             {
                 // Throws if the data set has no table or no row, or if the cell is not an integer;
                 // a null data set falls through and leaves the count at 0.
-                num = int.Parse(statistics.Tables[0].Rows[0][0].ToString());
+                count = int.Parse(statistics.Tables[0].Rows[0][0].ToString());
             }
-            return num;
+            return count;
         }
 
         /// <summary>
@@ -59,9 +59,7 @@ namespace SolroMex.BLL
         /// </summary>
         public DataSet StatisticUserPayOrders(int userid, int orderStatus, string handlerUserAccount, DateTime? startDate = null, DateTime? endDate = null, int orderType = 200, int proxyId = 0, int category = 0)
         {
-
-            DataSet statistics = dal.StatisticUserPayOrders(userid, orderStatus, handlerUserAccount, startDate, endDate, orderType, proxyId, category);
-            return statistics;
+            return dal.StatisticUserPayOrders(userid, orderStatus, handlerUserAccount, startDate, endDate, orderType, proxyId, category);
         }
         /// <summary>
         /// 根据其他条件获取用户订单集合
@@ -97,8 +95,7 @@ namespace SolroMex.BLL
         {
             // The returned state comes straight from the data layer; this layer adds no checks on
             // amounts, status or duplicate order numbers.
-            int state = dal.AddPayOrder(userid, orderNo, orderStatus, payAmount, gameAmount, orderType, submitRemark, threeOrderNo);
-            return state;
+            return dal.AddPayOrder(userid, orderNo, orderStatus, payAmount, gameAmount, orderType, submitRemark, threeOrderNo);
         }
 
         /// <summary>

@@ -149,8 +149,7 @@ namespace SolroMex.BLL
 
         public DataSet GetSendBounsDetail(int belongsAgent, int? proxyId, DateTime? startTime, DateTime? EndTime, bool isSummary, int startIndex,int endIndex, short doCount = 0, string orderByStr = null)
         {
-            DataSet result=dal.GetSendBounsDetail(belongsAgent, proxyId, startTime, EndTime, isSummary,startIndex,endIndex, doCount, orderByStr);
-            return result;
+            return dal.GetSendBounsDetail(belongsAgent, proxyId, startTime, EndTime, isSummary,startIndex,endIndex, doCount, orderByStr);
         }
 
 
@@ -172,8 +171,7 @@ namespace SolroMex.BLL
         /// <returns></returns>
         public DataSet GetProxyStat(int proxyId, string lowerProxyAccount, int lowerProxyId, short nullity)
         {
-            DataSet ds = dal.GetProxyStat(proxyId, lowerProxyAccount, lowerProxyId, nullity);
-            return ds;
+            return dal.GetProxyStat(proxyId, lowerProxyAccount, lowerProxyId, nullity);
         }
 
         public DataSet GetGameRoomControl(int? serverID = null)

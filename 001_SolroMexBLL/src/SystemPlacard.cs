@@ -43,8 +43,7 @@ namespace SolroMex.BLL
         public SolroMex.Model.SystemPlacard GetModel()
         {
             // Takes no ID, so the data layer decides which single announcement record is returned.
-            var model = _dal.GetModel();
-            return model;
+            return _dal.GetModel();
         }
 
         #endregion  BasicMethod
