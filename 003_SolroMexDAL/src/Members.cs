@@ -115,8 +115,8 @@ namespace SolroMex.DAL
 				database.AddInParameter(cmd, "@RecommendUserType", DbType.Int32,model.RecommendUserType);
 				database.AddInParameter(cmd, "@RecommendUserName", DbType.String,model.RecommendUserName);
                 object obj = database.ExecuteScalar(cmd);
-                int obj1 = 0;
-                if (int.TryParse(obj.ToString(), out obj1))
+                int id = 0;
+                if (int.TryParse(obj.ToString(), out id))
                 {
                     return true;
                 }
@@ -230,11 +230,11 @@ namespace SolroMex.DAL
 			StringBuilder strSql=new StringBuilder();
 			strSql.Append("select  top 1 * from Web_Members ");
 			strSql.Append(" where UserID=@UserID ");
-			Microsoft.Practices.EnterpriseLibrary.Data.Database dtb = Microsoft.Practices.EnterpriseLibrary.Data.DatabaseFactory.CreateDatabase();
-            DbCommand cmd = dtb.GetSqlStringCommand(strSql.ToString());
-			dtb.AddInParameter(cmd, "@UserID", DbType.Int32,UserID);
+			Microsoft.Practices.EnterpriseLibrary.Data.Database db = Microsoft.Practices.EnterpriseLibrary.Data.DatabaseFactory.CreateDatabase();
+            DbCommand cmd = db.GetSqlStringCommand(strSql.ToString());
+			db.AddInParameter(cmd, "@UserID", DbType.Int32,UserID);
             SolroMex.Model.Members model=null;
-			using (IDataReader dataReader = dtb.ExecuteReader(cmd))
+			using (IDataReader dataReader = db.ExecuteReader(cmd))
 			{
 				if(dataReader.Read())
 				{
@@ -252,11 +252,11 @@ namespace SolroMex.DAL
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select  top 1 * from Web_view_Members ");
             strSql.Append(" where UserName=@UserName ");
-            Microsoft.Practices.EnterpriseLibrary.Data.Database dtb = Microsoft.Practices.EnterpriseLibrary.Data.DatabaseFactory.CreateDatabase();
-            DbCommand cmd = dtb.GetSqlStringCommand(strSql.ToString());
-            dtb.AddInParameter(cmd, "@UserName", DbType.String, UserName);
+            Microsoft.Practices.EnterpriseLibrary.Data.Database db = Microsoft.Practices.EnterpriseLibrary.Data.DatabaseFactory.CreateDatabase();
+            DbCommand cmd = db.GetSqlStringCommand(strSql.ToString());
+            db.AddInParameter(cmd, "@UserName", DbType.String, UserName);
             SolroMex.Model.Members model = null;
-            using (IDataReader dataReader = dtb.ExecuteReader(cmd))
+            using (IDataReader dataReader = db.ExecuteReader(cmd))
             {
                 if (dataReader.Read())
                 {
@@ -471,7 +471,7 @@ namespace SolroMex.DAL
 		{         
             Microsoft.Practices.EnterpriseLibrary.Data.Database db = Microsoft.Practices.EnterpriseLibrary.Data.DatabaseFactory.CreateDatabase();
 
-            var proxIds = new List<int>();
+            var proxyIds = new List<int>();
 
             // Both paths below filter on the agent's tree.
             var dt = db.GetStoredProcCommand("XGP_GetAgencyAll");
@@ -480,7 +480,7 @@ namespace SolroMex.DAL
 
             foreach (System.Data.DataRow item in dr.Tables[0].Rows)
             {
-                proxIds.Add(Convert.ToInt32(item["UserId"].ToString()));
+                proxyIds.Add(Convert.ToInt32(item["UserId"].ToString()));
             }
 
             StringBuilder strSql = new StringBuilder();
@@ -499,34 +499,34 @@ namespace SolroMex.DAL
             }
             else
             {
-                strSql.Append(string.Format(" and w.belongsAgent in ({0})", string.Join(",", proxIds.ToArray())));
+                strSql.Append(string.Format(" and w.belongsAgent in ({0})", string.Join(",", proxyIds.ToArray())));
             }
             if (nullity > -1)
             {
                 strSql.Append(" and Nullity = @Nullity");
             }
             strSql.Append(" and UserType = 1 and IsRobot = 0");
-            strSql.AppendFormat(" and ParentUserId in ({0})", string.Join(",", proxIds.ToArray())); // 下线的鸡
+            strSql.AppendFormat(" and ParentUserId in ({0})", string.Join(",", proxyIds.ToArray())); // 下线的鸡
 
-            var dt1 = db.GetSqlStringCommand(strSql.ToString());
+            var cmd = db.GetSqlStringCommand(strSql.ToString());
             if (userID > 0)
             {
-                db.AddInParameter(dt1, "@UserID", DbType.Int32, userID);
+                db.AddInParameter(cmd, "@UserID", DbType.Int32, userID);
             }
             if (!string.IsNullOrWhiteSpace(userName))
             {
-                db.AddInParameter(dt1, "@UserName", DbType.String, userName);
+                db.AddInParameter(cmd, "@UserName", DbType.String, userName);
             }
             if (lowerProxyId > 0)
             {
-                db.AddInParameter(dt1, "@ProxyId", DbType.Int32, lowerProxyId);
+                db.AddInParameter(cmd, "@ProxyId", DbType.Int32, lowerProxyId);
             }
             if (nullity > -1)
             {
-                db.AddInParameter(dt1, "@Nullity", DbType.Int32, nullity);
+                db.AddInParameter(cmd, "@Nullity", DbType.Int32, nullity);
             }
 
-            return db.ExecuteDataSet(dt1);
+            return db.ExecuteDataSet(cmd);
 		}
 
         /// <summary>
@@ -912,8 +912,7 @@ namespace SolroMex.DAL
             db.AddInParameter(dbcmd, "@endIndex", DbType.Int32, endIndex);
             db.AddInParameter(dbcmd, "@DoCount", DbType.Int16, doCount);
 
-            DataSet ds = db.ExecuteDataSet(dbcmd); 
-            return ds;
+            return db.ExecuteDataSet(dbcmd);
 		}
 
 		/// <summary>
@@ -966,11 +965,11 @@ namespace SolroMex.DAL
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("select Top 1 * from view_TUsers with(nolock) ");
                 strSql.Append(" where UserID=@UserID ");
-                Microsoft.Practices.EnterpriseLibrary.Data.Database dtb = DatabaseFactory.CreateDatabase();
-                DbCommand cmd = dtb.GetSqlStringCommand(strSql.ToString());
-                dtb.AddInParameter(cmd, "@UserId", DbType.Int32, UserId);
+                Microsoft.Practices.EnterpriseLibrary.Data.Database db = DatabaseFactory.CreateDatabase();
+                DbCommand cmd = db.GetSqlStringCommand(strSql.ToString());
+                db.AddInParameter(cmd, "@UserId", DbType.Int32, UserId);
                 SolroMex.Model.TUsers model = null;
-                using (IDataReader dataReader = dtb.ExecuteReader(cmd))
+                using (IDataReader dataReader = db.ExecuteReader(cmd))
                 {
                     model = new SolroMex.Model.TUsers();
                     if (dataReader.Read())
@@ -989,11 +988,11 @@ namespace SolroMex.DAL
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select Top 1 * from view_TUsers with(nolock) ");
             strSql.Append(" where UserName=@UserName ");
-            Microsoft.Practices.EnterpriseLibrary.Data.Database dtb = DatabaseFactory.CreateDatabase();
-            DbCommand cmd = dtb.GetSqlStringCommand(strSql.ToString());
-            dtb.AddInParameter(cmd, "@UserName", DbType.String, UserName);
+            Microsoft.Practices.EnterpriseLibrary.Data.Database db = DatabaseFactory.CreateDatabase();
+            DbCommand cmd = db.GetSqlStringCommand(strSql.ToString());
+            db.AddInParameter(cmd, "@UserName", DbType.String, UserName);
             SolroMex.Model.TUsers model = null;
-            using (IDataReader dataReader = dtb.ExecuteReader(cmd))
+            using (IDataReader dataReader = db.ExecuteReader(cmd))
             {
                 model = new SolroMex.Model.TUsers();
                 if (dataReader.Read())
@@ -1019,13 +1018,13 @@ namespace SolroMex.DAL
             database.AddInParameter(cmd, "@UserID", DbType.Int32, UserId);
             
             GameUserScore model = null;
-            IDataReader impl = database.ExecuteReader(cmd);
-            using (impl)
+            IDataReader dataReader = database.ExecuteReader(cmd);
+            using (dataReader)
             {
                 model = new GameUserScore();
-                if (impl.Read())
+                if (dataReader.Read())
                 {
-                    model = ReaderBindToGameUserScore(impl);
+                    model = ReaderBindToGameUserScore(dataReader);
                 }
                 return model;
             }

@@ -9,12 +9,12 @@ namespace SolroMex.DAL
 {
     public class OfficialWap
     {
-        public DataSet GetNewsById(int newId)
+        public DataSet GetNewsById(int newsId)
         {
             string sql = "p_WapNewsContent_getNewsById";
             Database database = DatabaseFactory.CreateDatabase();
             DbCommand command = database.GetStoredProcCommand(sql);
-            database.AddInParameter(command, "@newsId", DbType.Int32, newId);
+            database.AddInParameter(command, "@newsId", DbType.Int32, newsId);
             return database.ExecuteDataSet(command);
         }
 
@@ -86,13 +86,10 @@ namespace SolroMex.DAL
         /// </summary>
         public DataSet GetAllKinds()
         {
-            StringBuilder strSql = default(StringBuilder);
-            Database database = default(Database);
-            DbCommand command = default(DbCommand);
-            strSql = new StringBuilder();
-            strSql.Append(" select NewsClassIDPK,NewsClassName").Append("").AppendFormat(" from dbo.T_NewsClass", new object[0]).Append("");
-            database = DatabaseFactory.CreateDatabase();
-            command = database.GetSqlStringCommand(strSql.ToString());
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append(" select NewsClassIDPK,NewsClassName").Append(" from dbo.T_NewsClass");
+            Database database = DatabaseFactory.CreateDatabase();
+            DbCommand command = database.GetSqlStringCommand(strSql.ToString());
             return database.ExecuteDataSet(command);
         }
 

@@ -33,7 +33,7 @@ namespace SolroMex.DAL
             string orderIdValue;
             // The order number is not read back from the procedure; whatever it writes to
             // @strErrorDescribe is returned as is, so callers must treat the result as that text.
-            Database database = (Database)DatabaseFactory.CreateDatabase();
+            Database database = DatabaseFactory.CreateDatabase();
             DbCommand dbCommand = database.GetStoredProcCommand("WSP_PM_OnLineOrderInsert");
 
             database.AddInParameter(dbCommand, "OperUserID", DbType.Int32, operUserID);
@@ -70,7 +70,7 @@ namespace SolroMex.DAL
             // Same procedure and parameters as the overload above; a change to the procedure's
             // signature must be made in both.
             string orderIdValue;
-            Database database = (Database)DatabaseFactory.CreateDatabase();
+            Database database = DatabaseFactory.CreateDatabase();
             DbCommand dbCommand = database.GetStoredProcCommand("WSP_PM_OnLineOrderInsert");
 
             database.AddInParameter(dbCommand, "OperUserID", DbType.Int32, onlineOrder.OperUserID);
@@ -136,7 +136,7 @@ namespace SolroMex.DAL
                 strSql.Append(" WHERE OL.OrderID=@OrderID");
             }
             DataSet ds;
-            var cmd = (DbCommand)database.GetSqlStringCommand(strSql.ToString());
+            var cmd = database.GetSqlStringCommand(strSql.ToString());
             // The parameter is added under the same condition as the WHERE clause, so the command
             // text and parameter list stay in step.
             if (!string.IsNullOrWhiteSpace(orderId))
@@ -189,7 +189,7 @@ namespace SolroMex.DAL
         /// <param name="ip">IP地址。</param>
         public DataSet FilledLivcard(int operUserID, string serialId, string password, string accounts, string ip)
         {
-            Database database = (Database)DatabaseFactory.CreateDatabase();
+            Database database = DatabaseFactory.CreateDatabase();
             DbCommand dbCommand = database.GetStoredProcCommand("WSP_WEB_LIVOrderInput");
 
             database.AddInParameter(dbCommand, "OperUserID", DbType.Int32, operUserID);
@@ -206,7 +206,7 @@ namespace SolroMex.DAL
                 ParameterDirection.ReturnValue, false, 0, 0, string.Empty, DataRowVersion.Default, 0);
             // ExecuteDataSet runs the procedure, and output values can be read only after the call
             // has consumed its results.
-            DataSet ds = (DataSet)database.ExecuteDataSet(dbCommand);
+            DataSet ds = database.ExecuteDataSet(dbCommand);
             object errorDescribe = database.GetParameterValue(dbCommand, "@strErrorDescribe");
 
             // Any non-blank error text is raised as an exception even if a result set was also
@@ -238,7 +238,7 @@ namespace SolroMex.DAL
             // NULL value makes Convert.ToInt32 return 0.
             strSql.Append("select UserMinPayment from dbo.GlobalShareConfig");
             Database database = DatabaseFactory.CreateDatabase();
-            var cmd = (DbCommand)database.GetSqlStringCommand(strSql.ToString());
+            var cmd = database.GetSqlStringCommand(strSql.ToString());
             DataSet ds = database.ExecuteDataSet(cmd);
             return Convert.ToInt32(ds.Tables[0].Rows[0]["UserMinPayment"]);
         }
@@ -268,7 +268,7 @@ namespace SolroMex.DAL
                 strSql.Append(" AND Info.UserName= @UserName");
             }
 
-            var cmd = (DbCommand)database.GetSqlStringCommand(strSql.ToString());
+            var cmd = database.GetSqlStringCommand(strSql.ToString());
             if (UserId.HasValue)
             {
                 database.AddInParameter(cmd, "UserID", DbType.Int32, UserId);

@@ -103,7 +103,7 @@ namespace SolroMex.DAL
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select  userId,operateType,operateContent,operateIp,beOperatePerson,operateTime from OperateRecord ");
 
-            Database database = (Database)DatabaseFactory.CreateDatabase();
+            Database database = DatabaseFactory.CreateDatabase();
             System.Data.Common.DbCommand dbCommand = database.GetSqlStringCommand(strSql.ToString());
 	
 			SolroMex.Model.OperateRecord     model=null;

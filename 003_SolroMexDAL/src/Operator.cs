@@ -98,8 +98,8 @@ namespace SolroMex.DAL
         /// </summary>
         public bool Delete(int OperatorId)
         {
-            Database database = (Database)DatabaseFactory.CreateDatabase();
-            DbCommand dbCommand = (DbCommand)database.GetStoredProcCommand(ConfigEngine.Instance().GetSql("Operator", "Operator_DELETE"));
+            Database database = DatabaseFactory.CreateDatabase();
+            DbCommand dbCommand = database.GetStoredProcCommand(ConfigEngine.Instance().GetSql("Operator", "Operator_DELETE"));
             database.AddInParameter(dbCommand, "@OperatorId", DbType.Int32, OperatorId);
 
             // ExecuteNonQuery returns the affected row count unless the procedure sets NOCOUNT ON,
@@ -121,13 +121,13 @@ namespace SolroMex.DAL
         /// </summary>
         public SolroMex.Model.Operator GetModel(int OperatorId)
         {
-            Database database = (Database)DatabaseFactory.CreateDatabase();
-            DbCommand dbCommand = (DbCommand)database.GetStoredProcCommand(ConfigEngine.Instance().GetSql("Operator", "Operator_SELECT"));
+            Database database = DatabaseFactory.CreateDatabase();
+            DbCommand dbCommand = database.GetStoredProcCommand(ConfigEngine.Instance().GetSql("Operator", "Operator_SELECT"));
             database.AddInParameter(dbCommand, "@OperatorId", DbType.Int32, OperatorId);
 
             SolroMex.Model.Operator model = null;
 
-            using (IDataReader dataReader = (IDataReader)(database.ExecuteReader(dbCommand)))
+            using (IDataReader dataReader = database.ExecuteReader(dbCommand))
             {
 
                 // Only the first row is bound; any further rows from the procedure are ignored,
@@ -143,7 +143,7 @@ namespace SolroMex.DAL
         public List<SolroMex.Model.Operator> GetModelList(int ProxyId)
         {
             Database database = DatabaseFactory.CreateDatabase();
-            DbCommand dbCommand = (DbCommand)database.GetStoredProcCommand(ConfigEngine.Instance().GetSql("Operator", "Operator_SELECT_ALL"));
+            DbCommand dbCommand = database.GetStoredProcCommand(ConfigEngine.Instance().GetSql("Operator", "Operator_SELECT_ALL"));
             database.AddInParameter(dbCommand, "@ProxyId", DbType.Int32, ProxyId);
             List<SolroMex.Model.Operator> modelList = null;
             using (DataSet ds = database.ExecuteDataSet(dbCommand))
@@ -379,14 +379,14 @@ namespace SolroMex.DAL
         public SolroMex.Model.ProxyOperator ProxyOperatorLogin(string username, string password, string ip, out int result)
         {
             Database database = DatabaseFactory.CreateDatabase();
-            DbCommand dbCommand = (DbCommand)database.GetStoredProcCommand(ConfigEngine.Instance().GetSql("Operator", "Operator_Login"));
+            DbCommand dbCommand = database.GetStoredProcCommand(ConfigEngine.Instance().GetSql("Operator", "Operator_Login"));
             database.AddInParameter(dbCommand, "@UserName", DbType.String, username);
             database.AddInParameter(dbCommand, "@Password", DbType.String, password);
             database.AddInParameter(dbCommand, "@LastIP", DbType.String, ip);
             database.AddParameter(dbCommand, "@ReturnValue", DbType.Int32, 8, ParameterDirection.ReturnValue, true, 0, 0, string.Empty, DataRowVersion.Default, 0);
             SolroMex.Model.ProxyOperator model = null;
             // A null model here means the reader returned no row.
-            using (IDataReader dataReader = (IDataReader)(database.ExecuteReader(dbCommand)))
+            using (IDataReader dataReader = database.ExecuteReader(dbCommand))
             {
                 if (dataReader.Read())
                 {

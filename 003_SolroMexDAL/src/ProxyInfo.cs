@@ -23,13 +23,12 @@ namespace SolroMex.DAL
         {
            
             string strSql = "select max(F_ProxyId) from ProxyInfo";
-            Database DB = (Database)DatabaseFactory.CreateDatabase();
+            Database DB = DatabaseFactory.CreateDatabase();
             object obj = DB.ExecuteScalar(CommandType.Text, strSql);
 
             if (obj != null && obj != System.DBNull.Value)
             {
-                int i = int.Parse(obj.ToString());
-                return i;
+                return int.Parse(obj.ToString());
                 
             }
             return 1;
@@ -73,7 +72,7 @@ namespace SolroMex.DAL
         /// </summary>
         public bool Exists(string username)
         {
-            Database db = (Database)DatabaseFactory.CreateDatabase();
+            Database db = DatabaseFactory.CreateDatabase();
             StringBuilder strSql = new StringBuilder();
             strSql.Append("SELECT F_ProxyId FROM ProxyInfo WITH(NOLOCK) WHERE F_Account=@username");
 
@@ -107,7 +106,7 @@ namespace SolroMex.DAL
         public int Add(string username, string password, string realName,  string phone,string qq,
             int assignProportion, int initDeposit,int belongsAgent, string ip, int authority,   int profitProportion = 0)
         {
-            Database DB = (Database)DatabaseFactory.CreateDatabase();
+            Database DB = DatabaseFactory.CreateDatabase();
             DbCommand cmd;
             cmd = DB.GetStoredProcCommand("P_ProxyAdd");
             DB.AddInParameter(cmd, "@F_AllowCreate", DbType.Int16, authority);
@@ -133,7 +132,7 @@ namespace SolroMex.DAL
         {
             Database db;
             DbCommand dbCmd;
-            db = (Database)DatabaseFactory.CreateDatabase();
+            db = DatabaseFactory.CreateDatabase();
             dbCmd = db.GetStoredProcCommand("P_ProxyInfoUpdate");
             db.AddInParameter(dbCmd, "@F_HandlerUserAccount", DbType.String, handlerUserAccount);
             db.AddInParameter(dbCmd, "@F_ProxyId", DbType.Int32, ProxyId);
@@ -210,7 +209,7 @@ namespace SolroMex.DAL
                 "F_Phone,F_qq,F_TmpTax,F_TotalDownScore,F_TotalUpScore,F_AssignProportion,F_IsUse,F_IsOnLine," +
                 "F_LastOnLine,F_LastOffLine,F_LoginIP,F_RegisterDate,F_RegisterIP,F_AllowCreate,F_InitDeposit,F_ProxyLevel,F_ProfitProportion,F_BankPassword,F_Score,F_AllTax,F_FreezeState,Members,ActiveMembers from ProxyInfo ");
             strSql.Append(" where F_Account = @UserName");
-            Database db = (Database)DatabaseFactory.CreateDatabase();
+            Database db = DatabaseFactory.CreateDatabase();
             DbCommand cmd = db.GetSqlStringCommand(strSql.ToString());
             db.AddInParameter(cmd, "UserName", DbType.String, ProxyName);
             SolroMex.Model.ProxyInfo model = null;
@@ -587,7 +586,7 @@ namespace SolroMex.DAL
         /// <summary>
         /// 按指定游戏查询游戏房间控制
         /// </summary>
-        public DataSet GetGameRoomControl(int? serverID=default(int?))
+        public DataSet GetGameRoomControl(int? serverID=null)
         {
             Database db = DatabaseFactory.CreateDatabase();
             StringBuilder sb = new StringBuilder();
@@ -656,7 +655,7 @@ namespace SolroMex.DAL
                 "F_Phone,F_qq,F_TmpTax,F_TotalDownScore,F_TotalUpScore,F_AssignProportion,F_IsUse,F_IsOnLine," +
                 "F_LastOnLine,F_LastOffLine,F_LoginIP,F_RegisterDate,F_RegisterIP,F_AllowCreate,F_InitDeposit,F_ProxyLevel,F_ProfitProportion,F_BankPassword,F_Score,F_AllTax,F_FreezeState,Members,ActiveMembers from ProxyInfo ");
             strSql.Append(" where F_Account=@F_Account and F_Password = @F_Password");
-            db = (Database)DatabaseFactory.CreateDatabase();
+            db = DatabaseFactory.CreateDatabase();
             DbCommand dbCmd = db.GetSqlStringCommand(strSql.ToString());
             db.AddInParameter(dbCmd, "@F_Account", DbType.String, username);
             db.AddInParameter(dbCmd, "@F_Password", DbType.String, password);
@@ -681,7 +680,7 @@ namespace SolroMex.DAL
         /// <param name="Amount">转账金额</param>
         public int TransProxyScore(int Sender, int Receiver, long Amount, string IP, string handlerUserAccount)
         {
-            Database db = (Database)DatabaseFactory.CreateDatabase();
+            Database db = DatabaseFactory.CreateDatabase();
             DbCommand dbCommand = db.GetStoredProcCommand("P_ProxyScoreTrans");
             db.AddInParameter(dbCommand, "@F_ProxyId1", DbType.Int32, Sender);
             db.AddInParameter(dbCommand, "@F_ProxyId2", DbType.Int32, Receiver);
@@ -702,7 +701,7 @@ namespace SolroMex.DAL
             Database db;
             DbCommand cmd;
             
-            db = (Database)DatabaseFactory.CreateDatabase();
+            db = DatabaseFactory.CreateDatabase();
             cmd = db.GetStoredProcCommand("P_ProxyInfoList");
             db.AddInParameter(cmd, "@proxyId", DbType.Int32, proxyID);
 
@@ -728,7 +727,7 @@ namespace SolroMex.DAL
         /// <param name="Receiver">发往此代理账户</param>
         public int SendBonus(int Sender, int Receiver, string IP)
         {
-            Database db = (Database)DatabaseFactory.CreateDatabase();
+            Database db = DatabaseFactory.CreateDatabase();
             DbCommand dbCommand = db.GetStoredProcCommand("P_ProxyBonusSend");
             db.AddInParameter(dbCommand, "@F_SenderID", DbType.Int32, Sender);
             db.AddInParameter(dbCommand, "@F_Receiver", DbType.Int32, Receiver);
@@ -747,7 +746,7 @@ namespace SolroMex.DAL
             Database db;
             DbCommand dbCommand;
             
-            db = (Database)DatabaseFactory.CreateDatabase();
+            db = DatabaseFactory.CreateDatabase();
             dbCommand = db.GetStoredProcCommand("P_FreezeControl");
             db.AddInParameter(dbCommand, "@blockProxy", DbType.Int32, ProxyID);
            
@@ -782,7 +781,7 @@ namespace SolroMex.DAL
         {
             Database db;
             DbCommand dbCommand;
-            db = (Database)DatabaseFactory.CreateDatabase();
+            db = DatabaseFactory.CreateDatabase();
 
             dbCommand = db.GetStoredProcCommand("P_PayOrderDeal");
             db.AddInParameter(dbCommand, "@F_OperatorId", DbType.Int32, OperatorId);
@@ -803,13 +802,13 @@ namespace SolroMex.DAL
         /// </summary>
         public DataSet GetProxyLevel()
         {
-            StringBuilder ctc;
+            StringBuilder strSql;
             Database db;
-            ctc = new StringBuilder();
-            ctc.Append("SELECT  F_ProxyLevel,F_ProxyLevelName,F_MinRate,F_MaxRate,F_HasAuthority,F_CreateUser,F_CreateTime FROM ProxyLevel ORDER BY F_ProxyLevel ");
+            strSql = new StringBuilder();
+            strSql.Append("SELECT  F_ProxyLevel,F_ProxyLevelName,F_MinRate,F_MaxRate,F_HasAuthority,F_CreateUser,F_CreateTime FROM ProxyLevel ORDER BY F_ProxyLevel ");
 
             db = DatabaseFactory.CreateDatabase();
-            DbCommand cmd = db.GetSqlStringCommand(ctc.ToString());
+            DbCommand cmd = db.GetSqlStringCommand(strSql.ToString());
             return db.ExecuteDataSet(cmd);
         }
 
@@ -822,7 +821,7 @@ namespace SolroMex.DAL
             StringBuilder cmdText;
             cmdText = new StringBuilder();
             cmdText.Append("SELECT TOP 1 F_ProxyLevel FROM ProxyLevel ORDER BY F_ProxyLevel desc;");
-            Database db = (Database)DatabaseFactory.CreateDatabase();
+            Database db = DatabaseFactory.CreateDatabase();
             DbCommand cmd = db.GetSqlStringCommand(cmdText.ToString());
             using (IDataReader idr = db.ExecuteReader(cmd))
             {
@@ -843,7 +842,7 @@ namespace SolroMex.DAL
             StringBuilder cmdText = new StringBuilder("select * from ProxyLevel where F_ProxyLevel=@F_ProxyLevel");
             Database db;
 
-            db = (Database)DatabaseFactory.CreateDatabase();
+            db = DatabaseFactory.CreateDatabase();
             DbCommand cmd = db.GetSqlStringCommand(cmdText.ToString());
             db.AddInParameter(cmd, "@F_ProxyLevel", DbType.Int32, levelId);
             using (IDataReader idr = db.ExecuteReader(cmd))
@@ -860,7 +859,7 @@ namespace SolroMex.DAL
         {
             try
             {
-                Database db = (Database)DatabaseFactory.CreateDatabase();
+                Database db = DatabaseFactory.CreateDatabase();
                 DbCommand dbCommand;
               
                 dbCommand = db.GetStoredProcCommand("P_ProxyLevelInit");
@@ -962,7 +961,7 @@ namespace SolroMex.DAL
         public DataSet GetOperateTypeList()
         {
             var queryString = new StringBuilder("select F_ItemValue,F_ItemName from SysDict where F_ParentKey='ProxyScoreOperateType' order by F_ItemValue");
-            Database db = (Database)DatabaseFactory.CreateDatabase();
+            Database db = DatabaseFactory.CreateDatabase();
             DbCommand cmd = db.GetSqlStringCommand(queryString.ToString());
             return db.ExecuteDataSet(cmd);
         }
@@ -977,7 +976,7 @@ namespace SolroMex.DAL
         {
             try
             {
-                Database db = (Database)DatabaseFactory.CreateDatabase();
+                Database db = DatabaseFactory.CreateDatabase();
                 DbCommand cmd = db.GetStoredProcCommand("P_MarqueeSend");
                 db.AddInParameter(cmd, "@F_MSort", DbType.Int32, marquee.SendCounts);
                 db.AddInParameter(cmd, "@F_MType", DbType.Int16, marquee.MType);
@@ -1000,32 +999,32 @@ namespace SolroMex.DAL
         /// <returns>dataset</returns>
         public DataSet GetMarqueeList(int userId, DateTime? startTime, DateTime? endTime, int startIndex, int endIndex, int doCount = 0, string orderByStr = null)
         {
-            Database db = (Database)DatabaseFactory.CreateDatabase();
-            System.Text.StringBuilder ctc = new System.Text.StringBuilder();
+            Database db = DatabaseFactory.CreateDatabase();
+            System.Text.StringBuilder strSql = new System.Text.StringBuilder();
             if (doCount == 1)
-                ctc.Append("SELECT count(*) from ");
+                strSql.Append("SELECT count(*) from ");
             else
-                ctc.Append("select  ID,F_SendCount,F_Content,F_Ip,F_CreateUserId,F_LastModifyProxyId,F_CreateTime,F_LastModifyTime  from ");
-            ctc.Append(" (");
+                strSql.Append("select  ID,F_SendCount,F_Content,F_Ip,F_CreateUserId,F_LastModifyProxyId,F_CreateTime,F_LastModifyTime  from ");
+            strSql.Append(" (");
             if (!string.IsNullOrWhiteSpace(orderByStr) && System.Text.RegularExpressions.Regex.IsMatch(orderByStr, @"^[\w\s,.\[\]]+$"))
             {
-                ctc.AppendFormat(" SELECT ROW_NUMBER() OVER (ORDER BY {0}) as RowNumber,", orderByStr);
+                strSql.AppendFormat(" SELECT ROW_NUMBER() OVER (ORDER BY {0}) as RowNumber,", orderByStr);
             }
             else
             {
-                ctc.Append(" SELECT ROW_NUMBER() OVER (ORDER BY F_CreateTime DESC) as RowNumber,");
+                strSql.Append(" SELECT ROW_NUMBER() OVER (ORDER BY F_CreateTime DESC) as RowNumber,");
             }
-            ctc.Append(" * FROM MarqueeInfo WHERE F_MSort = 1 AND F_CreateUserId=@userId ");
+            strSql.Append(" * FROM MarqueeInfo WHERE F_MSort = 1 AND F_CreateUserId=@userId ");
             //search
             if (startTime != null)
-                ctc.Append(" and F_CreateTime>=@startTime");
+                strSql.Append(" and F_CreateTime>=@startTime");
             if (endTime != null)
-                ctc.Append(" and F_CreateTime<=@endTime");
+                strSql.Append(" and F_CreateTime<=@endTime");
             //search
-            ctc.Append(") as T WHERE 1=1");
+            strSql.Append(") as T WHERE 1=1");
             if (doCount == 0)
-                ctc.Append(" AND  RowNumber BETWEEN @startIndex and @endIndex");
-            DbCommand cmd = db.GetSqlStringCommand(ctc.ToString());
+                strSql.Append(" AND  RowNumber BETWEEN @startIndex and @endIndex");
+            DbCommand cmd = db.GetSqlStringCommand(strSql.ToString());
             //search
             if (startTime != null)
                 db.AddInParameter(cmd, "startTime", DbType.DateTime, startTime.Value);
@@ -1058,8 +1057,7 @@ namespace SolroMex.DAL
             List<int> result = new List<int>();
             foreach (System.Data.DataRow row in ds.Tables[0].Rows)
             {
-                int dataInt = Convert.ToInt32(row["F_ProxyId"].ToString());
-                result.Add(dataInt);
+                result.Add(Convert.ToInt32(row["F_ProxyId"].ToString()));
             }
             return result;
         }

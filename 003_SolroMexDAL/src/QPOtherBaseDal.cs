@@ -25,7 +25,7 @@ namespace SolroMex.DAL
         public string GetSystemSetValueByName(string setName)
         {
             string strSql = "SELECT [SetValue] FROM [Platform_Other].[dbo].KIT_QP_System WITH(NOLOCK)";
-            Database databse = null;
+            Database database = null;
 
             DbCommand dbCommand = null;
             DataSet ds = null;
@@ -40,17 +40,17 @@ namespace SolroMex.DAL
             }
 
             // Settings are read from the PlatformStatisticsDB connection.
-            databse = DatabaseFactory.CreateDatabase("PlatformStatisticsDB");
-            dbCommand = databse.GetSqlStringCommand(strSql);
+            database = DatabaseFactory.CreateDatabase("PlatformStatisticsDB");
+            dbCommand = database.GetSqlStringCommand(strSql);
 
             // The parameter is added only when the WHERE clause above was appended, so the two
             // tests must stay identical.
             if (!string.IsNullOrWhiteSpace(setName))
             {
-                databse.AddInParameter(dbCommand, "@SetName", DbType.String, setName);
+                database.AddInParameter(dbCommand, "@SetName", DbType.String, setName);
             }
 
-            ds = databse.ExecuteDataSet(dbCommand);
+            ds = database.ExecuteDataSet(dbCommand);
 
             // An unknown setting name yields an empty string rather than null or an exception.
             if (ds.Tables[0].Rows.Count > 0)

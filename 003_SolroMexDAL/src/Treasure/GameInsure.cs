@@ -92,8 +92,7 @@ namespace SolroMex.DAL.Treasure
                 }
                 // The raw return code is passed to Message here, whereas InsureOut passes code==0.
                 // The two constructor overloads may therefore be interpreted differently.
-                Message<SolroMex.Model.Treasure.GameScoreInfo> msg = new Message<SolroMex.Model.Treasure.GameScoreInfo>(code, objErrMsg.ToString(), list);
-                return msg;
+                return new Message<SolroMex.Model.Treasure.GameScoreInfo>(code, objErrMsg.ToString(), list);
             }
         }
         /// <summary>
@@ -131,8 +130,7 @@ namespace SolroMex.DAL.Treasure
                     throw new Exception(objErrMsg.ToString());
                 }
                 // Success is reported only when the procedure returns 0.
-                Message<SolroMex.Model.Treasure.GameScoreInfo> msg = new Message<SolroMex.Model.Treasure.GameScoreInfo>(code==0, objErrMsg.ToString(), list);
-                return msg;
+                return new Message<SolroMex.Model.Treasure.GameScoreInfo>(code==0, objErrMsg.ToString(), list);
             }
         }
         /// <summary>
@@ -173,8 +171,7 @@ namespace SolroMex.DAL.Treasure
             // this method does not throw on error text. The ErrorDescribe text is handed back
             // inside the Message instead.
             var code = int.Parse(dbHandle.GetParameterValue(cmd, "RETURN_VALUE").ToString());
-            Message<bool> msg = new Message<bool>(code == 0, val.ToString());
-            return msg;
+            return new Message<bool>(code == 0, val.ToString());
         }
         /// <summary>
         /// 获取取款/存款记录
@@ -196,14 +193,14 @@ namespace SolroMex.DAL.Treasure
             // BETWEEN filter.
             var startIndex = (pageIndex - 1) * pageSize + 1;
             var endIndex = pageIndex * pageSize;
-            var conn = DatabaseFactory.CreateDatabase(TreasureDB);
-            var dCmd = conn.GetSqlStringCommand(strSql.ToString());
-            conn.AddInParameter(dCmd, "UserID", DbType.Int32, userId);
-            conn.AddInParameter(dCmd, "TradeType", DbType.Int32, tradeType);
-            conn.AddInParameter(dCmd, "StartIndex", DbType.Int32, startIndex);
-            conn.AddInParameter(dCmd, "EndIndex", DbType.Int32, endIndex);
+            var db = DatabaseFactory.CreateDatabase(TreasureDB);
+            var dCmd = db.GetSqlStringCommand(strSql.ToString());
+            db.AddInParameter(dCmd, "UserID", DbType.Int32, userId);
+            db.AddInParameter(dCmd, "TradeType", DbType.Int32, tradeType);
+            db.AddInParameter(dCmd, "StartIndex", DbType.Int32, startIndex);
+            db.AddInParameter(dCmd, "EndIndex", DbType.Int32, endIndex);
             List<RecordInsure> list = new List<RecordInsure>();
-            using (IDataReader dataReader = conn.ExecuteReader(dCmd))
+            using (IDataReader dataReader = db.ExecuteReader(dCmd))
             {
                 while (dataReader.Read())
                 {
@@ -230,14 +227,14 @@ namespace SolroMex.DAL.Treasure
             // 1 with pageSize 20 gives rows 1 to 20.
             var startIndex = (pageIndex - 1) * pageSize + 1;
             var endIndex = pageIndex * pageSize;
-            var conn = DatabaseFactory.CreateDatabase(TreasureDB);
-            var dCmd = conn.GetSqlStringCommand(strSql.ToString());
-            conn.AddInParameter(dCmd, "UserID", DbType.Int32, userId);
-            conn.AddInParameter(dCmd, "TradeType", DbType.Int32, tradeType);
-            conn.AddInParameter(dCmd, "StartIndex", DbType.Int32, startIndex);
-            conn.AddInParameter(dCmd, "EndIndex", DbType.Int32, endIndex);
+            var db = DatabaseFactory.CreateDatabase(TreasureDB);
+            var dCmd = db.GetSqlStringCommand(strSql.ToString());
+            db.AddInParameter(dCmd, "UserID", DbType.Int32, userId);
+            db.AddInParameter(dCmd, "TradeType", DbType.Int32, tradeType);
+            db.AddInParameter(dCmd, "StartIndex", DbType.Int32, startIndex);
+            db.AddInParameter(dCmd, "EndIndex", DbType.Int32, endIndex);
             List<RecordInsure> list = new List<RecordInsure>();
-            using (IDataReader dataReader = conn.ExecuteReader(dCmd))
+            using (IDataReader dataReader = db.ExecuteReader(dCmd))
             {
                 while (dataReader.Read())
                 {
