@@ -43,33 +43,33 @@ namespace SolroMex.DAL
         public SolroMex.Model.Game ReaderBind(IDataReader dataReader)
         {
             SolroMex.Model.Game model = new SolroMex.Model.Game();
-            object ojb;
-            ojb = dataReader["KindID"];
-            if (ojb != null && ojb != DBNull.Value)
+            object obj;
+            obj = dataReader["KindID"];
+            if (obj != null && obj != DBNull.Value)
             {
                 // A direct unboxing cast works only if the column comes back as a 32-bit int; any
                 // other numeric type throws InvalidCastException.
-                model.KindID = (int)ojb;
+                model.KindID = (int)obj;
             }
             model.ComName = dataReader["ServerName"].ToString();
             model.ComProcess = dataReader["ComProcess"].ToString();
-            ojb = dataReader["SortID"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["SortID"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.IDSort = (int)ojb;
+                model.IDSort = (int)obj;
             }
 
             // DevelopName is the alias of NameID, so this fills model.NameID.
-            ojb = dataReader["DevelopName"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["DevelopName"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.NameID = (int)ojb;
+                model.NameID = (int)obj;
             }
-            ojb = dataReader["Enable"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["Enable"];
+            if (obj != null && obj != DBNull.Value)
             {
                 // Convert accepts any numeric or bit column type, unlike the casts above.
-                model.Enable = Convert.ToInt16(ojb);
+                model.Enable = Convert.ToInt16(obj);
             }
             return model;
         }

@@ -378,57 +378,57 @@ namespace SolroMex.DAL
 		public SolroMex.Model.Members ReaderBind(IDataReader dataReader)
 		{
 			SolroMex.Model.Members model=new SolroMex.Model.Members();
-				object ojb; 
-                ojb = dataReader["UserID"];
-                if (ojb != null && ojb != DBNull.Value)
+				object obj; 
+                obj = dataReader["UserID"];
+                if (obj != null && obj != DBNull.Value)
                 {
-                    model.UserID = Convert.ToInt32(ojb);
+                    model.UserID = Convert.ToInt32(obj);
                 }
-                ojb = dataReader["allTax"];
-                if (ojb != null && ojb != DBNull.Value)
+                obj = dataReader["allTax"];
+                if (obj != null && obj != DBNull.Value)
                 {
-                    model.allTax = Convert.ToInt64(ojb);
+                    model.allTax = Convert.ToInt64(obj);
                 }
-                ojb = dataReader["tmpTax"];
-                if (ojb != null && ojb != DBNull.Value)
+                obj = dataReader["tmpTax"];
+                if (obj != null && obj != DBNull.Value)
                 {
-                    model.tmpTax = Convert.ToInt64(ojb);
+                    model.tmpTax = Convert.ToInt64(obj);
                 }
-                ojb = dataReader["allRebate"];
-                if (ojb != null && ojb != DBNull.Value)
+                obj = dataReader["allRebate"];
+                if (obj != null && obj != DBNull.Value)
                 {
-                    model.allRebate = Convert.ToInt32(ojb);
+                    model.allRebate = Convert.ToInt32(obj);
                 }
-                ojb = dataReader["totalUpScore"];
-                if (ojb != null && ojb != DBNull.Value)
+                obj = dataReader["totalUpScore"];
+                if (obj != null && obj != DBNull.Value)
                 {
-                    model.totalUpScore = Convert.ToInt64(ojb);
+                    model.totalUpScore = Convert.ToInt64(obj);
                 }
-                ojb = dataReader["totalDownScore"];
-                if (ojb != null && ojb != DBNull.Value)
+                obj = dataReader["totalDownScore"];
+                if (obj != null && obj != DBNull.Value)
                 {
-                    model.totalDownScore = Convert.ToInt64(ojb);
+                    model.totalDownScore = Convert.ToInt64(obj);
                 }
-                ojb = dataReader["totalWin"];
-                if (ojb != null && ojb != DBNull.Value)
+                obj = dataReader["totalWin"];
+                if (obj != null && obj != DBNull.Value)
                 {
-                    model.totalWin = Convert.ToInt64(ojb);
+                    model.totalWin = Convert.ToInt64(obj);
                 }
-                ojb = dataReader["belongsAgent"];
-                if (ojb != null && ojb != DBNull.Value)
+                obj = dataReader["belongsAgent"];
+                if (obj != null && obj != DBNull.Value)
                 {
-                    model.belongsAgent = Convert.ToInt32(ojb);
+                    model.belongsAgent = Convert.ToInt32(obj);
                 }
                 model.OtherOperator = dataReader["OtherOperator"].ToString();
-                ojb = dataReader["RecommendUserId"];
-                if (ojb != null && ojb != DBNull.Value)
+                obj = dataReader["RecommendUserId"];
+                if (obj != null && obj != DBNull.Value)
                 {
-                    model.RecommendUserId = Convert.ToInt32(ojb);
+                    model.RecommendUserId = Convert.ToInt32(obj);
                 }
-                ojb = dataReader["RecommendUserType"];
-                if (ojb != null && ojb != DBNull.Value)
+                obj = dataReader["RecommendUserType"];
+                if (obj != null && obj != DBNull.Value)
                 {
-                    model.RecommendUserType = Convert.ToInt32(ojb);
+                    model.RecommendUserType = Convert.ToInt32(obj);
                 }
                 model.RecommendUserName = dataReader["RecommendUserName"].ToString();
 			return model;
@@ -441,24 +441,24 @@ namespace SolroMex.DAL
         {
             SolroMex.Model.TUsers model = new SolroMex.Model.TUsers();
 
-            object ojb;
-            ojb = dataReader["UserId"];
-            if (ojb != null && ojb != DBNull.Value)
+            object obj;
+            obj = dataReader["UserId"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.UserID = (int)ojb;
+                model.UserID = (int)obj;
             }
             model.UserName = dataReader["UserName"].ToString();
             model.Password = dataReader["Password"].ToString();
             model.BankPassword = dataReader["BankPassword"].ToString();
-            ojb = dataReader["Disabled"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["Disabled"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.Disabled = Convert.ToInt32(ojb);
+                model.Disabled = Convert.ToInt32(obj);
             }
-            ojb = dataReader["IsRobot"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["IsRobot"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.IsRobot = Convert.ToInt32(ojb);
+                model.IsRobot = Convert.ToInt32(obj);
             }
             model.AgentID = dataReader["AgentID"].ToString();
             return model;
@@ -1037,31 +1037,31 @@ namespace SolroMex.DAL
         {
             SolroMex.Model.GameUserScore model = new SolroMex.Model.GameUserScore();
 
-            object ojb;
-            ojb = dataReader["UserId"];
-            if (ojb != null && ojb != DBNull.Value)
+            object obj;
+            obj = dataReader["UserId"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.UserId = (int)ojb;
+                model.UserId = (int)obj;
             }
-            ojb = dataReader["Score"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["Score"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.Score = (long)ojb;
+                model.Score = (long)obj;
             }
-            ojb = dataReader["InsureScore"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["InsureScore"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.InsureScore = (long)ojb;
+                model.InsureScore = (long)obj;
             }
-            ojb = dataReader["Gold"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["Gold"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.Gold = Convert.ToInt64(ojb);
+                model.Gold = Convert.ToInt64(obj);
             }
-            ojb = dataReader["Revenue"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["Revenue"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.Revenue = Convert.ToInt64(ojb);
+                model.Revenue = Convert.ToInt64(obj);
             }
             
             return model;

@@ -186,24 +186,24 @@ namespace SolroMex.DAL
         public SolroMex.Model.OperateRecord ReaderBind(IDataReader dataReader)
 		{
             SolroMex.Model.OperateRecord model = new SolroMex.Model.OperateRecord();
-            object ojb;
+            object obj;
             // A DBNull in userId or operateTime leaves the model default, while the text columns
             // below become empty strings for DBNull.
-            ojb = dataReader["userId"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["userId"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.userId = Convert.ToInt32(ojb);
+                model.userId = Convert.ToInt32(obj);
             }
             model.operateType = dataReader["operateType"].ToString();
             model.operateContent = dataReader["operateContent"].ToString();
             model.operateIp = dataReader["operateIp"].ToString();
             model.beOperatePerson = dataReader["beOperatePerson"].ToString();
-            ojb = dataReader["operateTime"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["operateTime"];
+            if (obj != null && obj != DBNull.Value)
             {
                 // The direct cast needs the column to come back as a DateTime and throws for any
                 // other type.
-                model.operateTime = (DateTime)ojb;
+                model.operateTime = (DateTime)obj;
             }
             return model;
 		}

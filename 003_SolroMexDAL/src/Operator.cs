@@ -237,18 +237,18 @@ namespace SolroMex.DAL
         public Model.Operator ReaderBind(IDataReader dataReader)
         {
             Model.Operator model = new Model.Operator();
-            object ojb;
+            object obj;
 
-            ojb = dataReader["OperatorId"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["OperatorId"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.OperatorId = (int)ojb;
+                model.OperatorId = (int)obj;
             }
 
-            ojb = dataReader["ProxyId"];
-            if (ojb != null)
+            obj = dataReader["ProxyId"];
+            if (obj != null)
             {
-                if (ojb != DBNull.Value) { model.ProxyId = ((int)ojb); }
+                if (obj != DBNull.Value) { model.ProxyId = ((int)obj); }
             }
 
             // Indexing the reader never returns null for an existing column, so ToString is safe
@@ -260,16 +260,16 @@ namespace SolroMex.DAL
 
             model.WeChat = dataReader["WeChat"].ToString();
 
-            ojb = dataReader["RegDate"];
-            if (ojb != null && ojb != DBNull.Value) { model.RegDate = (DateTime)ojb; }
+            obj = dataReader["RegDate"];
+            if (obj != null && obj != DBNull.Value) { model.RegDate = (DateTime)obj; }
 
             model.Authority = dataReader["Authority"].ToString();
 
-            ojb = dataReader["IsEnabled"];
-            if (ojb != null && ojb != DBNull.Value) { model.IsEnabled = (bool)ojb; }
+            obj = dataReader["IsEnabled"];
+            if (obj != null && obj != DBNull.Value) { model.IsEnabled = (bool)obj; }
 
-            ojb = dataReader["QuotaScore"];
-            if (ojb != null && ojb != DBNull.Value) { model.QuotaScore = (long)ojb; }
+            obj = dataReader["QuotaScore"];
+            if (obj != null && obj != DBNull.Value) { model.QuotaScore = (long)obj; }
 
             return model;
         } 
@@ -282,20 +282,20 @@ namespace SolroMex.DAL
         public SolroMex.Model.ProxyOperator ReaderBindToOperator(IDataReader dataReader)
         {
             Model.ProxyOperator model = new Model.ProxyOperator();
-            object ojb;
+            object obj;
 
             #region proxyinfo
             // The agent columns use different casing from the operator ones ("account" and
             // "Account"). The reader's case-insensitive lookup could resolve both names to the
             // same column when the join returns both.
-            ojb = dataReader["ProxyID"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["ProxyID"];
+            if (obj != null && obj != DBNull.Value)
             {
-                (model as Model.ProxyInfo).ProxyID = Convert.ToInt32(ojb);
+                (model as Model.ProxyInfo).ProxyID = Convert.ToInt32(obj);
             }
 
-            ojb = dataReader["UpDataID"];
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).belongsAgent = Convert.ToInt32(ojb); }
+            obj = dataReader["UpDataID"];
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).belongsAgent = Convert.ToInt32(obj); }
 
             (model as Model.ProxyInfo).account = dataReader["account"].ToString();
             (model as Model.ProxyInfo).password = dataReader["password"].ToString();
@@ -304,71 +304,71 @@ namespace SolroMex.DAL
             (model as Model.ProxyInfo).phone = dataReader["phone"].ToString();
             (model as Model.ProxyInfo).qq = dataReader["qq"].ToString();
 
-            ojb = dataReader["ProxyLevel"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["ProxyLevel"];
+            if (obj != null && obj != DBNull.Value)
             {
-                (model as Model.ProxyInfo).ProxyLevel = Convert.ToInt32(ojb);
+                (model as Model.ProxyInfo).ProxyLevel = Convert.ToInt32(obj);
             }
 
-            ojb = dataReader["score"];
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).score = Convert.ToInt64(ojb); }
+            obj = dataReader["score"];
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).score = Convert.ToInt64(obj); }
 
-            ojb = dataReader["assignProportion"];
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).assignProportion = Convert.ToInt32(ojb); }
+            obj = dataReader["assignProportion"];
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).assignProportion = Convert.ToInt32(obj); }
 
-            ojb = dataReader["AllTax"];
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).allTax = Convert.ToInt64(ojb); }
+            obj = dataReader["AllTax"];
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).allTax = Convert.ToInt64(obj); }
 
-            ojb = dataReader["TmpTax"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["TmpTax"];
+            if (obj != null && obj != DBNull.Value)
             {
-                (model as Model.ProxyInfo).tmpTax = Convert.ToInt64(ojb);
+                (model as Model.ProxyInfo).tmpTax = Convert.ToInt64(obj);
             }
 
-            ojb = dataReader["totalUpScore"];
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).totalUpScore = Convert.ToInt64(ojb); }
+            obj = dataReader["totalUpScore"];
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).totalUpScore = Convert.ToInt64(obj); }
 
-            ojb = dataReader["totalDownScore"];
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).totalDownScore = Convert.ToInt64(ojb); }
+            obj = dataReader["totalDownScore"];
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).totalDownScore = Convert.ToInt64(obj); }
 
-            ojb = dataReader["freezeState"];
+            obj = dataReader["freezeState"];
             // freezeState, isOnLine and authority are unboxed straight to bool, so they must be
             // bit columns. A numeric type throws.
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).freezeState = (bool)ojb; }
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).freezeState = (bool)obj; }
 
-            ojb = dataReader["registerDate"];
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).registerDate = (DateTime)ojb; }
+            obj = dataReader["registerDate"];
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).registerDate = (DateTime)obj; }
 
-            ojb = dataReader["isOnLine"];
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).isOnLine = (bool)ojb; }
-            ojb = dataReader["authority"];
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).authority = (bool)ojb; }
+            obj = dataReader["isOnLine"];
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).isOnLine = (bool)obj; }
+            obj = dataReader["authority"];
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).authority = (bool)obj; }
 
-            ojb = dataReader["members"];
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).members = Convert.ToInt32(ojb); }
+            obj = dataReader["members"];
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).members = Convert.ToInt32(obj); }
 
-            ojb = dataReader["activeMembers"];
-            if (ojb != null && ojb != DBNull.Value) { (model as Model.ProxyInfo).activeMembers = Convert.ToInt32(ojb); }
+            obj = dataReader["activeMembers"];
+            if (obj != null && obj != DBNull.Value) { (model as Model.ProxyInfo).activeMembers = Convert.ToInt32(obj); }
             #endregion
 
-            ojb = dataReader["OperatorId"];
+            obj = dataReader["OperatorId"];
             // OperatorId and IsEnabled use direct casts, unlike the agent fields, so they must
             // come back as int and bit.
-            if (ojb != null && ojb != DBNull.Value) { model.OperatorId = (int)ojb; }
+            if (obj != null && obj != DBNull.Value) { model.OperatorId = (int)obj; }
 
-            ojb = dataReader["Account"];
+            obj = dataReader["Account"];
             // The null branch is only reached if the reader returns null for the column. DBNull
             // still goes through ToString and gives an empty string.
-            if (ojb != null) { model.Account = ojb.ToString(); } else { model.Account = string.Empty; }
-            ojb = dataReader["Password"];
-            if (ojb != null) { model.Password = ojb.ToString(); } else { model.Password = string.Empty; }
+            if (obj != null) { model.Account = obj.ToString(); } else { model.Account = string.Empty; }
+            obj = dataReader["Password"];
+            if (obj != null) { model.Password = obj.ToString(); } else { model.Password = string.Empty; }
             model.OPassword = dataReader["OperatePassword"].ToString();
 
-            ojb = dataReader["IsEnabled"];
-            if (ojb != null && ojb != DBNull.Value) { model.IsEnabled = (bool)ojb; }
+            obj = dataReader["IsEnabled"];
+            if (obj != null && obj != DBNull.Value) { model.IsEnabled = (bool)obj; }
 
-            ojb = dataReader["QuotaScore"];
-            if (ojb != null && ojb != DBNull.Value) { model.QuotaScore = Convert.ToInt64(ojb); }
+            obj = dataReader["QuotaScore"];
+            if (obj != null && obj != DBNull.Value) { model.QuotaScore = Convert.ToInt64(obj); }
 
             return model;
         }

@@ -150,59 +150,59 @@ namespace SolroMex.DAL
         public SolroMex.Model.PayOrder ReaderBind(IDataReader dataReader)
         {
             SolroMex.Model.PayOrder model = new SolroMex.Model.PayOrder();
-            object ojb;
-            ojb = dataReader["OrderId"];
+            object obj;
+            obj = dataReader["OrderId"];
             // A NULL column leaves the model's default value in place instead of failing.
-            if (ojb != null && ojb != DBNull.Value)
+            if (obj != null && obj != DBNull.Value)
             {
-                model.OrderId = (long)ojb;
+                model.OrderId = (long)obj;
             }
             // Text columns use ToString, so a NULL value becomes an empty string rather than null.
             model.OrderNo = dataReader["OrderNo"].ToString();
-            ojb = dataReader["UserId"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["UserId"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.UserId = (int)ojb;
+                model.UserId = (int)obj;
             }
-            ojb = dataReader["OrderStatus"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["OrderStatus"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.OrderStatus = (int)ojb;
+                model.OrderStatus = (int)obj;
             }
-            ojb = dataReader["PayAmount"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["PayAmount"];
+            if (obj != null && obj != DBNull.Value)
             {
                 // PayAmount is read as long although AddPayOrder writes it as Int32, so the cast
                 // only succeeds if the column is bigint.
-                model.PayAmount = (long)ojb;
+                model.PayAmount = (long)obj;
             }
-            ojb = dataReader["OrderTime"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["OrderTime"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.OrderTime = (DateTime)ojb;
+                model.OrderTime = (DateTime)obj;
             }
             model.SubmitRemark = dataReader["SubmitRemark"].ToString();
             model.CancelRemark = dataReader["CancelRemark"].ToString();
             model.ThreeOrderNo = dataReader["ThreeOrderNo"].ToString();
-            ojb = dataReader["OrderType"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["OrderType"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.OrderType = (int)ojb;
+                model.OrderType = (int)obj;
             }
-            ojb = dataReader["GameAmount"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["GameAmount"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.GameAmount = (long)ojb;
+                model.GameAmount = (long)obj;
             }
-            ojb = dataReader["OrderCategory"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["OrderCategory"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.OrderCategory = (int)ojb;
+                model.OrderCategory = (int)obj;
             }
-            ojb = dataReader["ProxyId"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["ProxyId"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.ProxyId = (int)ojb;
+                model.ProxyId = (int)obj;
             }
 
             return model;

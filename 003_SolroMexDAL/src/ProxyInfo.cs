@@ -345,16 +345,16 @@ namespace SolroMex.DAL
         public SolroMex.Model.ProxyInfo ReaderBind(IDataReader dataReader)
         {
             SolroMex.Model.ProxyInfo model = new SolroMex.Model.ProxyInfo();
-            object ojb;
-            ojb = dataReader["ProxyId"];
-            if (ojb != null && ojb != DBNull.Value)
+            object obj;
+            obj = dataReader["ProxyId"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.ProxyID = Convert.ToInt32(ojb);
+                model.ProxyID = Convert.ToInt32(obj);
             }
-            ojb = dataReader["F_BelongsAgent"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_BelongsAgent"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.belongsAgent = Convert.ToInt32(ojb);
+                model.belongsAgent = Convert.ToInt32(obj);
             }
             model.account = dataReader["F_Account"].ToString();
             model.password = dataReader["F_Password"].ToString();
@@ -362,75 +362,75 @@ namespace SolroMex.DAL
             model.name = dataReader["F_Name"].ToString();
             model.phone = dataReader["F_Phone"].ToString();
             model.qq = dataReader["F_qq"].ToString();
-            ojb = dataReader["F_ProxyLevel"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_ProxyLevel"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.ProxyLevel = Convert.ToInt32(ojb);
+                model.ProxyLevel = Convert.ToInt32(obj);
             }
-            ojb = dataReader["F_Score"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_Score"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.score = Convert.ToInt64(ojb);
+                model.score = Convert.ToInt64(obj);
             }
-            ojb = dataReader["F_AssignProportion"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_AssignProportion"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.assignProportion = Convert.ToInt32(ojb);
+                model.assignProportion = Convert.ToInt32(obj);
             }
-            ojb = dataReader["F_AllTax"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_AllTax"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.allTax = Convert.ToInt64(ojb);
+                model.allTax = Convert.ToInt64(obj);
             }
-            ojb = dataReader["F_TmpTax"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_TmpTax"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.tmpTax = Convert.ToInt64(ojb);
+                model.tmpTax = Convert.ToInt64(obj);
             }
-            ojb = dataReader["F_TotalUpScore"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_TotalUpScore"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.totalUpScore = Convert.ToInt64(ojb);
+                model.totalUpScore = Convert.ToInt64(obj);
             }
-            ojb = dataReader["F_TotalDownScore"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_TotalDownScore"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.totalDownScore = Convert.ToInt64(ojb);
+                model.totalDownScore = Convert.ToInt64(obj);
             }
-            ojb = dataReader["F_FreezeState"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_FreezeState"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.freezeState = (bool)ojb;
+                model.freezeState = (bool)obj;
             }
-            ojb = dataReader["F_RegisterDate"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_RegisterDate"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.registerDate = (DateTime)ojb;
+                model.registerDate = (DateTime)obj;
             }
-            ojb = dataReader["F_IsOnLine"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_IsOnLine"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.isOnLine = (bool)ojb;
+                model.isOnLine = (bool)obj;
             }
-            ojb = dataReader["F_AllowCreate"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_AllowCreate"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.authority = (bool)ojb;
+                model.authority = (bool)obj;
             }
-            ojb = dataReader["Members"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["Members"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.members = Convert.ToInt32(ojb);
+                model.members = Convert.ToInt32(obj);
             }
-            ojb = dataReader["ActiveMembers"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["ActiveMembers"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.activeMembers = Convert.ToInt32(ojb);
+                model.activeMembers = Convert.ToInt32(obj);
             }
-            ojb = dataReader["F_ProfitProportion"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["F_ProfitProportion"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.ProfitProportion = Convert.ToInt32(ojb);
+                model.ProfitProportion = Convert.ToInt32(obj);
             }
             return model;
         }

@@ -190,46 +190,46 @@ namespace SolroMex.DAL
 		public SolroMex.Model.ScoreChangeRecord ReaderBind(IDataReader dataReader)
 		{
             SolroMex.Model.ScoreChangeRecord model = new SolroMex.Model.ScoreChangeRecord();
-            object ojb; 
-				ojb = dataReader["ID"];
-				if(ojb != null && ojb != DBNull.Value)
+            object obj; 
+				obj = dataReader["ID"];
+				if(obj != null && obj != DBNull.Value)
 				{
-					model.ID=Convert.ToInt32(ojb);
+					model.ID=Convert.ToInt32(obj);
 				}
-				ojb = dataReader["Type"];
-				if(ojb != null && ojb != DBNull.Value)
+				obj = dataReader["Type"];
+				if(obj != null && obj != DBNull.Value)
 				{
-					model.Type=Convert.ToInt32(ojb);
+					model.Type=Convert.ToInt32(obj);
 				}
-				ojb = dataReader["SrcScore"];
-				if(ojb != null && ojb != DBNull.Value)
+				obj = dataReader["SrcScore"];
+				if(obj != null && obj != DBNull.Value)
 				{
-					model.SrcScore=Convert.ToInt64(ojb);
+					model.SrcScore=Convert.ToInt64(obj);
 				}
-				ojb = dataReader["Operator"];
-				if(ojb != null && ojb != DBNull.Value)
+				obj = dataReader["Operator"];
+				if(obj != null && obj != DBNull.Value)
 				{
-					model.Operator=Convert.ToInt32(ojb);
+					model.Operator=Convert.ToInt32(obj);
 				}
-				ojb = dataReader["Operate"];
-				if(ojb != null && ojb != DBNull.Value)
+				obj = dataReader["Operate"];
+				if(obj != null && obj != DBNull.Value)
 				{
-					model.Operate=Convert.ToInt32(ojb);
+					model.Operate=Convert.ToInt32(obj);
 				}
-				ojb = dataReader["ChangeScore"];
-				if(ojb != null && ojb != DBNull.Value)
+				obj = dataReader["ChangeScore"];
+				if(obj != null && obj != DBNull.Value)
 				{
-					model.ChangeScore=Convert.ToInt64(ojb);
+					model.ChangeScore=Convert.ToInt64(obj);
 				}
-				ojb = dataReader["Target"];
-				if(ojb != null && ojb != DBNull.Value)
+				obj = dataReader["Target"];
+				if(obj != null && obj != DBNull.Value)
 				{
-					model.Target=Convert.ToInt32(ojb);
+					model.Target=Convert.ToInt32(obj);
 				}
-				ojb = dataReader["CreateTime"];
-				if(ojb != null && ojb != DBNull.Value)
+				obj = dataReader["CreateTime"];
+				if(obj != null && obj != DBNull.Value)
 				{
-					model.CreateTime=Convert.ToDateTime(ojb);
+					model.CreateTime=Convert.ToDateTime(obj);
 				}
 			return model;
 		}

@@ -70,16 +70,16 @@ namespace SolroMex.DAL
 		public SolroMex.Model.SystemStatusInfo ReaderBind(IDataReader dataReader)
 		{
 			SolroMex.Model.SystemStatusInfo model = new SolroMex.Model.SystemStatusInfo();
-			object ojb;
+			object obj;
 			// NULL text columns become empty strings here, not null.
 			model.StatusName = dataReader["StatusName"].ToString();
-			ojb = dataReader["StatusValue"];
-			if (ojb != null && ojb != DBNull.Value)
+			obj = dataReader["StatusValue"];
+			if (obj != null && obj != DBNull.Value)
 			{
 				// The unboxing cast succeeds only when the column comes back as a boxed Int32. A
 				// value of any other numeric type throws InvalidCastException, so StatusValue must
 				// stay an int column.
-				model.StatusValue = (int)ojb;
+				model.StatusValue = (int)obj;
 			}
 			model.StatusString = dataReader["StatusString"].ToString();
 			model.StatusTip = dataReader["StatusTip"].ToString();

@@ -253,79 +253,79 @@ namespace SolroMex.DAL.Treasure
             // The fields ReaderBind reads are bound only when the column value is neither null nor
             // DBNull. Otherwise the model keeps its default value.
             RecordInsure model = new RecordInsure();
-            object ojb = null;
-            ojb = dataReader["RecordID"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            object obj = null;
+            obj = dataReader["RecordID"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
                 // Values are parsed from their text form, so any numeric column type whose text
                 // fits the target int or long is accepted.
-                model.RecordID = int.Parse(ojb.ToString());
+                model.RecordID = int.Parse(obj.ToString());
             }
-            ojb = dataReader["SwapScore"];
-            if ((ojb != null) && (ojb != DBNull.Value)) { model.SwapScore = long.Parse(ojb.ToString()); }
-            ojb = dataReader["Revenue"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            obj = dataReader["SwapScore"];
+            if ((obj != null) && (obj != DBNull.Value)) { model.SwapScore = long.Parse(obj.ToString()); }
+            obj = dataReader["Revenue"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
-                model.Revenue = long.Parse(ojb.ToString());
+                model.Revenue = long.Parse(obj.ToString());
             }
-            ojb = dataReader["KindID"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            obj = dataReader["KindID"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
-                model.KindID = int.Parse(ojb.ToString());
+                model.KindID = int.Parse(obj.ToString());
             }
-            ojb = dataReader["TargetGold"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            obj = dataReader["TargetGold"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
-                model.TargetGold = long.Parse(ojb.ToString());
+                model.TargetGold = long.Parse(obj.ToString());
             }
-            ojb = dataReader["TargetBank"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            obj = dataReader["TargetBank"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
-                model.TargetBank = long.Parse(ojb.ToString());
+                model.TargetBank = long.Parse(obj.ToString());
             }
-            ojb = dataReader["ServerID"];
-            if ((ojb != null) && (ojb != DBNull.Value)) { model.ServerID = int.Parse(ojb.ToString()); }
-            ojb = dataReader["CollectDate"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            obj = dataReader["ServerID"];
+            if ((obj != null) && (obj != DBNull.Value)) { model.ServerID = int.Parse(obj.ToString()); }
+            obj = dataReader["CollectDate"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
                 // A direct cast is used here, so the CollectDate column must come back as a
                 // DateTime.
-                model.CollectDate = (DateTime)ojb;
+                model.CollectDate = (DateTime)obj;
             }
             // These three text fields are taken with ToString without a null check. A DBNull in
             // any of them yields an empty string.
             model.CollectNote = dataReader["CollectNote"].ToString();
             model.DestAccount = dataReader["DestAccount"].ToString();
             model.ClientIP = dataReader["ClientIP"].ToString();
-            ojb = dataReader["SourceUserID"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            obj = dataReader["SourceUserID"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
-                model.SourceUserID = int.Parse(ojb.ToString());
+                model.SourceUserID = int.Parse(obj.ToString());
             }
-            ojb = dataReader["SourceGold"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            obj = dataReader["SourceGold"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
-                model.SourceGold = long.Parse(ojb.ToString());
+                model.SourceGold = long.Parse(obj.ToString());
             }
-            ojb = dataReader["SourceBank"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            obj = dataReader["SourceBank"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
-                model.SourceBank = long.Parse(ojb.ToString());
+                model.SourceBank = long.Parse(obj.ToString());
             }
-            ojb = dataReader["TargetUserID"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            obj = dataReader["TargetUserID"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
-                model.TargetUserID = int.Parse(ojb.ToString());
+                model.TargetUserID = int.Parse(obj.ToString());
             }
-            ojb = dataReader["IsGamePlaza"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            obj = dataReader["IsGamePlaza"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
-                model.IsGamePlaza = int.Parse(ojb.ToString());
+                model.IsGamePlaza = int.Parse(obj.ToString());
             }
-            ojb = dataReader["TradeType"];
-            if ((ojb != null) && (ojb != DBNull.Value))
+            obj = dataReader["TradeType"];
+            if ((obj != null) && (obj != DBNull.Value))
             {
-                model.TradeType = int.Parse(ojb.ToString());
+                model.TradeType = int.Parse(obj.ToString());
             }
             return model;
         }

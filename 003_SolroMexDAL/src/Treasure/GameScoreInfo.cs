@@ -20,113 +20,113 @@ namespace SolroMex.DAL.Treasure
             // Reads the reader's current row only; the caller must have advanced it with Read()
             // first. A column missing from the result throws rather than being skipped.
             SolroMex.Model.Treasure.GameScoreInfo model=new SolroMex.Model.Treasure.GameScoreInfo();
-            object ojb; 
+            object obj; 
             // A DBNull column leaves the property at the model's default instead of throwing on
             // the cast.
-            ojb = dataReader["UserID"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["UserID"];
+            if(obj != null && obj != DBNull.Value)
             {
                 // Unboxing casts need the exact stored type: an int column read into Int64, or a
                 // bigint read as int, throws InvalidCastException, so the SQL column types must
                 // match these casts.
-                model.UserID=(int)ojb;
+                model.UserID=(int)obj;
             }
-            ojb = dataReader["Score"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["Score"];
+            if(obj != null && obj != DBNull.Value)
             {
                 // Score, InsureScore, Gold, Revenue and ControlScore are read as Int64, so their
                 // columns must be bigint.
-                model.Score=(Int64)ojb;
+                model.Score=(Int64)obj;
             }
-            ojb = dataReader["MasterOrder"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["MasterOrder"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.MasterOrder=(int)ojb;
+                model.MasterOrder=(int)obj;
             }
             
-            ojb = dataReader["PlayTimeCount"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["PlayTimeCount"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.PlayTimeCount=(int)ojb;
+                model.PlayTimeCount=(int)obj;
             }
-            ojb = dataReader["OnLineTimeCount"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["OnLineTimeCount"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.OnLineTimeCount=(int)ojb;
+                model.OnLineTimeCount=(int)obj;
             }
             // Text columns skip the null check: a DBNull value becomes an empty string through
             // ToString(), so the model never holds null for these.
             model.LastLogonIP=dataReader["LastLogonIP"].ToString();
-            ojb = dataReader["LastLogonDate"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["LastLogonDate"];
+            if(obj != null && obj != DBNull.Value)
             {
                 // Dates are kept only when present; a null date leaves the model's default rather
                 // than a sentinel value.
-                model.LastLogonDate=(DateTime)ojb;
+                model.LastLogonDate=(DateTime)obj;
             }
             model.LastLogonMachine=dataReader["LastLogonMachine"].ToString();
             model.RegisterMachine=dataReader["RegisterMachine"].ToString();
-            ojb = dataReader["WinCount"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["WinCount"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.WinCount=(int)ojb;
+                model.WinCount=(int)obj;
             }
-            ojb = dataReader["LostCount"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["LostCount"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.LostCount=(int)ojb;
+                model.LostCount=(int)obj;
             }
-            ojb = dataReader["DrawCount"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["DrawCount"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.DrawCount=(int)ojb;
+                model.DrawCount=(int)obj;
             }
-            ojb = dataReader["FleeCount"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["FleeCount"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.FleeCount=(int)ojb;
+                model.FleeCount=(int)obj;
             }
-            ojb = dataReader["RegisterDate"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["RegisterDate"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.RegisterDate=(DateTime)ojb;
+                model.RegisterDate=(DateTime)obj;
             }
-            ojb = dataReader["InsureScore"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["InsureScore"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.InsureScore=(Int64)ojb;
+                model.InsureScore=(Int64)obj;
             }
             model.RegisterIP=dataReader["RegisterIP"].ToString();
-            ojb = dataReader["UserRight"];
-            if (ojb != null && ojb != DBNull.Value)
+            obj = dataReader["UserRight"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.UserRight = (int)ojb;
+                model.UserRight = (int)obj;
             }
             
-            ojb = dataReader["MasterRight"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["MasterRight"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.MasterRight=(int)ojb;
+                model.MasterRight=(int)obj;
             }
-            ojb = dataReader["Gold"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["Gold"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.Gold=(Int64)ojb;
+                model.Gold=(Int64)obj;
             }
-            ojb = dataReader["Revenue"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["Revenue"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.Revenue=(Int64)ojb;
+                model.Revenue=(Int64)obj;
             }
-            ojb = dataReader["AllLogonTimes"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["AllLogonTimes"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.AllLogonTimes=(int)ojb;
+                model.AllLogonTimes=(int)obj;
             }
-            ojb = dataReader["ControlScore"];
-            if(ojb != null && ojb != DBNull.Value)
+            obj = dataReader["ControlScore"];
+            if(obj != null && obj != DBNull.Value)
             {
-                model.ControlScore=(Int64)ojb;
+                model.ControlScore=(Int64)obj;
             }
             return model;
         }
