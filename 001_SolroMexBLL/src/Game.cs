@@ -84,7 +84,7 @@ namespace SolroMex.BLL
         }
         #endregion  BasicMethod
 
-        #region 配置
+        #region 缓存时间
 
         //缓存时间
         private int StatusCacheTimeOut = int.Parse(ConfigHelper.GetConfigString(CacheKey.TimeSystem));

@@ -394,7 +394,7 @@ namespace SolroMex.BLL
 
         #endregion
 
-        #region PetaPoco
+        #region 缓存时间
 
         /// <summary>
         /// Minutes used by GetSystemSetValueForCache(string); static, so it is shared by all

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Data;
 using System.Data.Common;
-using Microsoft.Practices.EnterpriseLibrary.Data; // Reference commou library
+using Microsoft.Practices.EnterpriseLibrary.Data; // Reference common library
 using SolroMex.Model;
 
 
