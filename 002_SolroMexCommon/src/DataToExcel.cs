@@ -107,8 +107,8 @@ namespace SolroMex.Common
                 // row 5, right under the headers.
                 int lastRow = rowIndex + 1;
                 int footerStartColumn = 2;
-                application.Cells[lastRow, 2] = "示范软件信息";
-                worksheet.get_Range(application.Cells[lastRow, 2], application.Cells[lastRow, 2]).HorizontalAlignment = XlHAlign.xlHAlignCenter;
+                application.Cells[lastRow, footerStartColumn] = "示范软件信息";
+                worksheet.get_Range(application.Cells[lastRow, footerStartColumn], application.Cells[lastRow, footerStartColumn]).HorizontalAlignment = XlHAlign.xlHAlignCenter;
                 worksheet.get_Range(application.Cells[lastRow, footerStartColumn], application.Cells[lastRow, columnIndex]).Select();
 
                 application.Cells[2, 2] = strTitle;
