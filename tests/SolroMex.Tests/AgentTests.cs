@@ -34,7 +34,6 @@ namespace SolroMex.Tests
             return members.GetGameUserInfo(name).UserID;
         }
 
-        // J12
         [Fact]
         public void GameUserAccountsRunByAgents()
         {
@@ -65,7 +64,6 @@ namespace SolroMex.Tests
             Assert.Equal(0, members.GetGameUserScore(u2).Gold);
         }
 
-        // J13
         [Fact]
         public void MemberReports()
         {
@@ -93,7 +91,6 @@ namespace SolroMex.Tests
             Assert.Equal(new[] { "j13u2" }, Column(members.GetMemberStat(top, 1, "j13u2", 0, 0, -1), "UserName"));
         }
 
-        // J14
         [Fact]
         public void Rankings()
         {
@@ -115,7 +112,6 @@ namespace SolroMex.Tests
             Assert.Equal(new[] { "-20" }, Column(members.GetWinRanking(u2), "winScore"));
         }
 
-        // J15, J16
         [Fact]
         public void GameControlAndPayOrderReview()
         {
@@ -135,7 +131,6 @@ namespace SolroMex.Tests
             Assert.Equal(3, new BLL.PayOrder().GetModel(orderId).OrderStatus);
         }
 
-        // J21
         [Fact]
         public void AgentRecordsLoginAndSessionKey()
         {
@@ -182,7 +177,6 @@ namespace SolroMex.Tests
             Assert.False(agents.Delete(sub));
         }
 
-        // J22
         [Fact]
         public void AgentTreeAndScores()
         {
@@ -221,7 +215,6 @@ namespace SolroMex.Tests
             Assert.Equal(new[] { "transfer", "bonus" }, Column(agents.GetOperateTypeList(), "F_ItemName"));
         }
 
-        // J23
         [Fact]
         public void AgentLevels()
         {
@@ -240,7 +233,6 @@ namespace SolroMex.Tests
             Assert.Equal("", agents.GetProxyLevelNameById(999));
         }
 
-        // J24
         [Fact]
         public void AgentReports()
         {
@@ -269,7 +261,6 @@ namespace SolroMex.Tests
             Assert.Equal("1000", Column(agents.GetGameRoomControl(30), "base").Single());
         }
 
-        // J25
         [Fact]
         public void Marquee()
         {

@@ -68,7 +68,6 @@ namespace SolroMex.Tests
             return new[] { Show(cache["user"]), Show(cache.GetValue("level")), Show(cache["old"]), Show(cache["gone"]), Show(cache["missing"]) };
         }
 
-        // J32
         [Fact]
         public void SessionAndCookieCachesInAnAspNetRequest()
         {

@@ -28,7 +28,6 @@ namespace SolroMex.Tests
             return new[] { setting.Server, setting.Authentication.ToString(), setting.User, setting.Sender };
         }
 
-        // J36
         [Fact]
         public void TheFourSendFormsDeliver()
         {

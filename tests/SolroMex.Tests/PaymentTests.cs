@@ -9,7 +9,6 @@ namespace SolroMex.Tests
 {
     public class PaymentTests : TestBase
     {
-        // J17
         [Fact]
         public void PayOrdersAddListCountAndRead()
         {
@@ -38,7 +37,6 @@ namespace SolroMex.Tests
             Assert.Null(orders.GetPayOrders(999, null, 1, 10));
         }
 
-        // J18
         [Fact]
         public void OnlineRechargeAndCards()
         {
@@ -69,7 +67,6 @@ namespace SolroMex.Tests
             Assert.Null(online.GetGameUserInfo(999).UserName);
         }
 
-        // J28
         [Fact]
         public void BankDepositWithdrawTransferAndRecords()
         {

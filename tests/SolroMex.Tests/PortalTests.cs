@@ -10,7 +10,6 @@ namespace SolroMex.Tests
     {
         private readonly QPOtherBaseBll portal = new QPOtherBaseBll();
 
-        // J3
         [Fact]
         public void SettingsByNameAndThroughTheCache()
         {
@@ -27,7 +26,6 @@ namespace SolroMex.Tests
             Assert.Equal("hello", portal.GetSystemSetValueForCache("Notice"));
         }
 
-        // J4
         [Fact]
         public void NewsPagesAndClassFilter()
         {
@@ -39,7 +37,6 @@ namespace SolroMex.Tests
             Assert.Equal(new[] { "n1", "n4" }, Column(portal.GetNewsList(1, 5, 1, 1), "Title"));
         }
 
-        // J5
         [Fact]
         public void RouletteListAndDraw()
         {
@@ -50,7 +47,6 @@ namespace SolroMex.Tests
             Assert.Equal(1L, Sql("select count(*) from KIT_QP_RouletteRecord where UserID = 77"));
         }
 
-        // J6
         [Fact]
         public void AccountLookups()
         {
@@ -72,7 +68,6 @@ namespace SolroMex.Tests
             Assert.Equal(3u, recordCount);
         }
 
-        // J7
         [Fact]
         public void PhoneVerificationAndBinding()
         {
@@ -85,7 +80,6 @@ namespace SolroMex.Tests
             Assert.Equal("13800000001", Sql("select SafeMobile from AccountsInfo where UserID = 71"));
         }
 
-        // J8
         [Fact]
         public void RegistrationAndProfile()
         {
@@ -106,7 +100,6 @@ namespace SolroMex.Tests
             Assert.Equal("the lobby froze", Sql("select UserSuggest from UserFeedback where UserID = " + userId));
         }
 
-        // J9
         [Fact]
         public void MachineBindingAndBank()
         {
@@ -120,7 +113,6 @@ namespace SolroMex.Tests
             Assert.Equal("800|200", Sql("select Score || '|' || InsureScore from GameScoreInfo where UserID = 91"));
         }
 
-        // J10
         [Fact]
         public void Prizes()
         {

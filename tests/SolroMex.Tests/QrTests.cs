@@ -27,7 +27,6 @@ namespace SolroMex.Tests
             return Math.Abs(expected.R - actual.R) + Math.Abs(expected.G - actual.G) + Math.Abs(expected.B - actual.B) < 30;
         }
 
-        // J35
         [Fact]
         public void QrImagesWithIconsInDatedFolders()
         {

@@ -9,7 +9,6 @@ namespace SolroMex.Tests
 {
     public class GameTests : TestBase
     {
-        // J1
         [Fact]
         public void GameListAndSystemStatus()
         {
@@ -35,7 +34,6 @@ namespace SolroMex.Tests
 
     public class OfficialWapTests : TestBase
     {
-        // J2
         [Fact]
         public void MobileSiteContent()
         {
@@ -67,7 +65,6 @@ namespace SolroMex.Tests
             return new SolroMex.Model.Members { UserID = userId, allTax = 5, tmpTax = 1, totalUpScore = 1000, totalWin = -20, belongsAgent = agent, OtherOperator = "op", RecommendUserName = "" };
         }
 
-        // J11
         [Fact]
         public void AddReadUpdateAndDeleteMembers()
         {
@@ -105,7 +102,6 @@ namespace SolroMex.Tests
 
     public class OperateRecordTests : TestBase
     {
-        // J19
         [Fact]
         public void OperationLog()
         {
@@ -140,7 +136,6 @@ namespace SolroMex.Tests
             return new Operator().GetMaxId();
         }
 
-        // J20
         [Fact]
         public void OperatorsAndTheirLogin()
         {
@@ -179,7 +174,6 @@ namespace SolroMex.Tests
 
     public class ScoreChangeRecordTests : TestBase
     {
-        // J26
         [Fact]
         public void ScoreChangeRecords()
         {
@@ -206,7 +200,6 @@ namespace SolroMex.Tests
 
     public class SystemPlacardTests : TestBase
     {
-        // J27
         [Fact]
         public void Placard()
         {

@@ -8,7 +8,6 @@ namespace SolroMex.Tests
     {
         private const string PasswordMd5 = "5ebe2294ecd0e0f08eab7690d2a6ee69";
 
-        // J37
         [Fact]
         public void SendMessagesAndQueryTheBalance()
         {

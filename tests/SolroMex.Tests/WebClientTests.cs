@@ -112,7 +112,6 @@ namespace SolroMex.Tests
             AppDomain.CurrentDomain.SetData("cookies", new Common.WebClient().CookieContainer.GetCookieHeader(new Uri("http://127.0.0.1/")));
         }
 
-        // J38
         [Fact]
         public void GetPostDownloadAndCookies()
         {
